@@ -1,0 +1,62 @@
+using UnityEngine;
+using System.Collections.Generic;
+using weldarel.util;
+using Spine.Unity;
+
+public class SpellRage : Spell {
+	public float percentSpeedAtk;
+	public float percentSpeed;
+	public float percentAtk;
+	public float timeBoots;
+	
+	/// <summary>
+	/// The base values are saved to lstPoint before any level scaling changes them.
+	/// </summary>
+	void Awake() {
+		initFirst ();
+		lstPoint.Add ("percentSpeedAtk", percentSpeedAtk);
+		lstPoint.Add ("percentSpeed", percentSpeed);
+		lstPoint.Add ("percentAtk", percentAtk);
+	}
+
+	public override void setLevel (int level) {
+		base.setLevel (level);
+		// At level 1 nothing changes; e.g. with percentAtk 20, scaleLv 0.1 and level 3 it becomes
+		// 20 + 20*2*0.1 = 24. The value grows each time this is called.
+		this.percentAtk += percentAtk * (level - 1) * UserModel.scaleLv;
+		this.percentSpeed += percentSpeed * (level - 1) * UserModel.scaleLv;
+		this.percentSpeedAtk += percentSpeedAtk * (level - 1) * UserModel.scaleLv;
+	}
+	
+	public override void hit () {
+		BattleGame game = GameObject.Find("Game").GetComponent<BattleGame>();
+		List<Unit> lst = game.getUnitsInbound(this.team1, transform.position.x, transform.position.y, rangeFocus, unitTarget);
+		for (int i = 0; i < lst.Count; i ++) {
+			GGDamageTarget a = new GGDamageTarget();
+			// The damage is negated, which turns the hit into a heal.
+			a.damage = - damage;
+			a.data = lst[i];
+			// Rage and Haste carry the same buff values and differ only by effect id; any other
+			// effect id sends only the heal.
+			if (effectId == Effect.EffectType.Rage) {
+				EffectRage b = new EffectRage();
+				b.effectId = Effect.EffectType.Rage;
+				b.timeRage = timeBoots;
+				b.percentDamage = percentAtk;
+				b.percentSpeedMove = percentSpeed;
+				b.percentSpeedAtk = percentSpeedAtk;
+				a.effect = b;
+			} else if (effectId == Effect.EffectType.Haste) {
+				EffectRage b = new EffectRage();
+				b.effectId = Effect.EffectType.Haste;
+				b.timeRage = timeBoots;
+				b.percentDamage = percentAtk;
+				b.percentSpeedMove = percentSpeed;
+				b.percentSpeedAtk = percentSpeedAtk;
+				a.effect = b;
+			}
+
+			game.lstAction.Add(a);
+		}
+	}
+}

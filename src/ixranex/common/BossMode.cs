@@ -1,0 +1,25 @@
+using ixranex.common;
+
+namespace ixranex.common
+{
+    public class BossMode : DefaultMode
+    {
+        /// <summary>
+        /// revivePercent is given as a percentage; 50 is stored as 0.5.
+        /// </summary>
+        public BossMode(float revivePercent)
+        {
+            mode = 4;
+            reivePercent = revivePercent / 100;
+            simulate = new Simulate(this);
+        }
+
+        /// <summary>
+        /// Never reports the battle as ended.
+        /// </summary>
+        public override bool endbattle()
+        {
+            return false;
+        }
+    }
+}
