@@ -1,0 +1,52 @@
+// The host: does the engine's part. It builds the scene named on its command line ("Splash" first, as the
+// game starts), steps frames, prints the log, and builds each scene the game asks for.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			string scene = args.Length > 0 ? args[0] : "Splash";
+			int frames = args.Length > 1 ? int.Parse(args[1]) : 500;
+			Scenes.Install();
+			Engine.LoadScene(scene);
+			Engine.Step(frames);
+			Debug.Log("Host: stopped after " + frames + " frames in scene " + Application.loadedLevelName);
+			return 0;
+		}
+	}
+
+	/// <summary>The scene builders: each builds the objects a scene's scripts look up, as its scene file would.</summary>
+	public static class Scenes
+	{
+		public static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>
+		{
+			{ "Splash", SplashBuilder.Build },
+		};
+
+		public static void Install() { Engine.SceneBuilder = Build; }
+
+		public static void Build(string name)
+		{
+			Action build;
+			if (builders.TryGetValue(name, out build))
+			{
+				build();
+				Debug.Log("Host: built scene " + name);
+			}
+			else Debug.Log("Host: scene " + name + " can't be built yet");
+		}
+
+		/// <summary>A child object under parent, as a scene file nests them.</summary>
+		public static GameObject Child(GameObject parent, string name)
+		{
+			GameObject go = new GameObject(name);
+			if (parent != null) go.transform.SetParent(parent.transform, false);
+			return go;
+		}
+	}
+}
