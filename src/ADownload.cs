@@ -31,7 +31,7 @@ public class ADownload : MonoBehaviour {
 	}
 
 	public GameObject addPrefabToCanvasPopup(string path){
-		return Util.createPrefab (path, Util.CanvasPopupPanel ());
+		return Util.createPrefab (path, Util.CanvasPopupPanel);
 	}
 
 	public GameObject addPrefabToScene(string path, Transform parent){

@@ -9,9 +9,23 @@ namespace weldarel.util {
 			return (long)(UnbiasedTime.Instance.Now () - lastTime).TotalSeconds;
 		}
 
-		public static Transform CanvasPopupPanel(){
-			GameObject panel = GameObject.Find ("CanvasPopup/Panel");
-			return panel == null ? null : panel.transform;
+		public static Transform CanvasPopupPanel{
+			get {
+				GameObject panel = GameObject.Find ("CanvasPopup/Panel");
+				return panel == null ? null : panel.transform;
+			}
+		}
+
+		public static Object createPrefab(string path){
+			return Resources.Load (path);
+		}
+
+		public static Sprite createSprite(string path){
+			return Resources.Load<Sprite> (path);
+		}
+
+		public static Sprite createSpriteIconHero(int unitId){
+			return createSprite ("Images/Icon/" + unitId);
 		}
 
 		/// <summary>
