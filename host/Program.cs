@@ -10,12 +10,17 @@ namespace Host
 	{
 		public static int Main(string[] args)
 		{
-			string scene = args.Length > 0 ? args[0] : "Splash";
-			int frames = args.Length > 1 ? int.Parse(args[1]) : 500;
+			List<string> rest = new List<string>(args);
+			// A later launch: the saved settings of an earlier one say the intro was seen.
+			if (rest.Remove("--later-launch")) PlayerPrefs.SetInt("Intro", 1);
+			string scene = rest.Count > 0 ? rest[0] : "Splash";
+			int frames = rest.Count > 1 ? int.Parse(rest[1]) : 500;
 			Scenes.Install();
 			Engine.LoadScene(scene);
 			Engine.Step(frames);
 			Debug.Log("Host: stopped after " + frames + " frames in scene " + Application.loadedLevelName);
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+				if (t.parent == null || t.parent.parent == null) Debug.Log("Host: active " + (t.parent == null ? "" : t.parent.name + "/") + t.name);
 			return 0;
 		}
 	}

@@ -47,6 +47,14 @@ namespace UnityEngine
 			GameObject go = obj is Component c ? c.gameObject : obj as GameObject;
 			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
 		}
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			List<T> l = new List<T>();
+			foreach (GameObject go in Engine.sceneObjects())
+				foreach (Component c in go.components)
+					if (c is T t && go.activeInHierarchy) l.Add(t);
+			return l.ToArray();
+		}
 		public static T FindObjectOfType<T>() where T : Object
 		{
 			foreach (GameObject go in Engine.sceneObjects())
