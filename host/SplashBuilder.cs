@@ -13,6 +13,7 @@ namespace Host
 			intro.SetActive(false);
 			SplashScene splash = root.AddComponent<SplashScene>();
 			splash.intro = animator;
+			SoundBuilder.Build();
 		}
 	}
 }

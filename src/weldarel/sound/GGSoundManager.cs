@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace weldarel.sound { }
+
+/// <summary>
+/// The sound settings and what the game calls to play: effects go to the pooled players of the
+/// GGSoundManagerEditor object that outlives scenes, music is its sourceAudio.
+/// </summary>
+public class GGSoundManager {
+	static GGSoundManager instance;
+	public int isSFXOn = 1;
+	public int isMusicOn = 1;
+
+	public static GGSoundManager getInstance () {
+		if (instance == null) {
+			instance = new GGSoundManager ();
+		}
+		return instance;
+	}
+
+	public void playSFX (string clipname) {
+		GGSoundManagerEditor editor = Object.FindObjectOfType<GGSoundManagerEditor> ();
+		if (editor != null) {
+			editor.playSFX (clipname);
+		}
+	}
+
+	public void resumeMusic () {
+		GGSoundManagerEditor editor = Object.FindObjectOfType<GGSoundManagerEditor> ();
+		if (editor != null && isMusicOn == 1) {
+			editor.sourceAudio.mute = false;
+		}
+	}
+}
