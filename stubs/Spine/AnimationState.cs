@@ -1,0 +1,59 @@
+// Stand-in for the Spine runtime's AnimationState, written from the game's callers: each track plays a named
+// animation for its duration (1 s unless set), raises Complete at its end, loops if asked and else holds.
+// It poses nothing. Not the Spine runtime.
+using System.Collections.Generic;
+
+namespace Spine {
+	public class AnimationState {
+		public delegate void CompleteDelegate (AnimationState state, int trackIndex, int loopCount);
+		public delegate void EventDelegate (AnimationState state, int trackIndex, Event e);
+		public event CompleteDelegate Complete;
+		public event EventDelegate Event;
+
+		internal class Track {
+			internal string name;
+			internal bool loop, done;
+			internal float time, duration;
+			internal int loops;
+		}
+
+		readonly Dictionary<string, float> durations;
+		readonly List<Track> tracks = new List<Track>();
+
+		/// <summary>durations: seconds per animation name; others last 1 s.</summary>
+		public AnimationState (Dictionary<string, float> durations) { this.durations = durations; }
+
+		public void SetAnimation (int trackIndex, string animationName, bool loop) {
+			float duration;
+			if (!durations.TryGetValue(animationName, out duration)) duration = 1;
+			while (tracks.Count <= trackIndex) tracks.Add(null);
+			tracks[trackIndex] = new Track { name = animationName, loop = loop, duration = duration };
+		}
+
+		public void ClearTrack (int trackIndex) {
+			if (trackIndex < tracks.Count) tracks[trackIndex] = null;
+		}
+
+		internal Track current (int trackIndex) { return trackIndex < tracks.Count ? tracks[trackIndex] : null; }
+
+		/// <summary>Advances every track; a handler may set another animation on its track.</summary>
+		public void Update (float delta) {
+			for (int i = 0; i < tracks.Count; i++) {
+				Track t = tracks[i];
+				if (t == null || t.done) continue;
+				t.time += delta;
+				if (t.time < t.duration) continue;
+				if (t.loop) t.time -= t.duration; else t.done = true;
+				t.loops++;
+				if (Complete != null) Complete(this, i, t.loops);
+			}
+		}
+
+		/// <summary>The names of the animations on the tracks.</summary>
+		public override string ToString () {
+			List<string> names = new List<string>();
+			foreach (Track t in tracks) if (t != null) names.Add(t.name);
+			return names.Count == 0 ? "<none>" : string.Join(", ", names);
+		}
+	}
+}
