@@ -52,6 +52,7 @@ public class BattleScene : ADownload {
 
         Resource.loadResource();
         Database.loadDB();
+        preLoadResources();
     }
 
     /// <summary>

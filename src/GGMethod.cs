@@ -32,6 +32,7 @@ public class GGMethod
 	{
 		if (instance == null) {
 			instance = new GGMethod ();
+			instance.SERVER_GAME = Resources.Load<TextAsset> ("Settings/server").text.Trim ();
 		}
 		return instance;
 	}

@@ -97,6 +97,8 @@ namespace UnityEngine
 			return null;
 		}
 
+		public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type), isDone = true }; }
+
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
 			List<T> l = new List<T>();
