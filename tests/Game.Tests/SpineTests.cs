@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using Spine;
 using Xunit;
 
@@ -61,6 +63,19 @@ namespace Game.Tests
 			three.SetStepped(1);
 			three.Apply(skeleton, 0, 1.5f, null, 1);
 			Assert.Equal(4f, bone.scaleX);
+		}
+
+		[Fact]
+		public void JsonReadsIntoDictionariesListsAndFloats()
+		{
+			Dictionary<string, object> root = (Dictionary<string, object>)Json.Deserialize(new StringReader(
+				"{\"skeleton\": {\"width\": 120.5}, \"bones\": [{\"name\": \"root\", \"length\": 3}], \"flip\": true, \"skin\": null}"));
+			Assert.Equal(120.5f, ((Dictionary<string, object>)root["skeleton"])["width"]);
+			Dictionary<string, object> bone = (Dictionary<string, object>)((List<object>)root["bones"])[0];
+			Assert.Equal("root", bone["name"]);
+			Assert.Equal(3f, bone["length"]);
+			Assert.Equal(true, root["flip"]);
+			Assert.Null(root["skin"]);
 		}
 	}
 }
