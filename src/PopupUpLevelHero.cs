@@ -245,8 +245,8 @@ public class PopupUpLevelHero : ADownload {
             labelMoveSpeed.transform.parent.gameObject.SetActive(false);
         }
         else if (unitId == HeroUnit.SPELL_HEALER) {
-            // Total healing is the next-level value times 30.
-            labelDesc.text = "总共恢复" + dam*30 + " HP";
+            // Total healing is the value times 30.
+            labelDesc.text = "总共恢复" + dom*30 + " HP";
             labelDesc.transform.parent.gameObject.SetActive(true);
             labelDamage.transform.parent.gameObject.SetActive(false);
             labelHealth.transform.parent.gameObject.SetActive(true);
@@ -363,7 +363,7 @@ public class PopupUpLevelHero : ADownload {
             }
             else {
                 btnUpgrade.sprite = Util.createSprite("Images/Common/Button/button_grayscale");
-                if (UserModel.levelMap >= UserModel.arrLevelRequire[level])
+                if (level >= 5 || UserModel.levelMap >= UserModel.arrLevelRequire[level])
                     labelNote.text = "";
                 else
                     labelNote.text = "通过关卡" + UserModel.arrLevelRequire[level] + " 来升级这个单位";

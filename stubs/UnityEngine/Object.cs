@@ -342,6 +342,7 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = value; } }
+		public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
 		public Vector2 sizeDelta;
 		public Vector2 anchorMin, anchorMax, pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 offsetMin, offsetMax;
@@ -361,7 +362,7 @@ namespace UnityEngine
 			copy.isAsset = true;
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component c && !(c is Transform)) copyFields(c, (Component)pair.Value, map);
-			copy.name = src.name + "(Clone)";
+			copy.name = copy.transform.name = src.name + "(Clone)";
 			if (position.HasValue) copy.transform.position = position.Value;
 			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
 			copy.isAsset = false;
