@@ -1,5 +1,5 @@
 // Stand-in for the game engine's 2D physics queries and gizmos (Physics2D.LinecastAll, RaycastHit2D, LayerMask,
-// Collider2D, BoxCollider2D, Gizmos): only the members the game calls. Gizmos draw nothing. Not the engine.
+// Collider2D, BoxCollider2D, PolygonCollider2D, Gizmos): only the members the game calls. Gizmos draw nothing. Not the engine.
 using System;
 using System.Collections.Generic;
 
@@ -17,6 +17,18 @@ namespace UnityEngine
 		public Vector2 offset;
 		/// <summary>Where the segment a-b first meets the collider, as a fraction of its length; false if it misses.</summary>
 		internal virtual bool cast(Vector2 a, Vector2 b, out float fraction) { fraction = 0; return false; }
+	}
+
+	/// <summary>Keeps the outline it is given; nothing collides with it.</summary>
+	public class PolygonCollider2D : Collider2D
+	{
+		readonly List<Vector2[]> paths = new List<Vector2[]>();
+		public void SetPath(int index, Vector2[] points)
+		{
+			while (paths.Count <= index) paths.Add(new Vector2[0]);
+			paths[index] = points;
+		}
+		public Vector2[] GetPath(int index) { return paths[index]; }
 	}
 
 	public class BoxCollider2D : Collider2D

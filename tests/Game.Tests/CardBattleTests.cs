@@ -1,3 +1,4 @@
+using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
@@ -43,6 +44,30 @@ namespace Game.Tests
 			Assert.Equal(-1, bar.transform.localScale.x);
 			health.updateProcessHP(new Vector3(-3, 1), 0);
 			Assert.False(bar.activeSelf);
+		}
+
+		[Fact]
+		public void OneShotAnimationsFallBackToIdleAndDieHidesTheHero()
+		{
+			GameObject hero = new GameObject("Hero");
+			HeroAnimController anim = hero.AddComponent<HeroAnimController>();
+			anim.meshRender = hero.AddComponent<MeshRenderer>();
+			SkeletonAnimation skeleton = anim.skeletonAnim = hero.AddComponent<SkeletonAnimation>();
+			Engine.Step();
+			Assert.Equal("Idle", skeleton.AnimationName);
+			anim.AnimationName("Attack", 0.05f);
+			Assert.Equal(0.1f, skeleton.timeScale);
+			anim.AnimationName("Attack");
+			Engine.Step(51);
+			Assert.Equal("Idle", skeleton.AnimationName);
+			Assert.True(skeleton.loop);
+			anim.AnimationNameNew("Run", true);
+			Engine.Step(51);
+			Assert.Equal("Run", skeleton.AnimationName);
+			anim.AnimationNameNew("Die");
+			Engine.Step(51);
+			Assert.Equal("Die", skeleton.AnimationName);
+			Assert.Equal(0, skeleton.skeleton.A);
 		}
 	}
 }
