@@ -33,7 +33,7 @@ namespace Host
 			{ "Splash", SplashBuilder.Build },
 		};
 
-		public static void Install() { Engine.SceneBuilder = Build; }
+		public static void Install() { Engine.SceneBuilder = Build; ServicesBuilder.Register(); }
 
 		public static void Build(string name)
 		{

@@ -11,10 +11,7 @@ public class PanelFreeGift : ADownload {
 	public const int MISSION_INVITE = 1;
 	public const int MISSION_VIDEO = 2;
 
-	/// <summary>
-	/// Only these missions get cells. The invite mission has none.
-	/// </summary>
-	private static readonly int[] MISSIONS = { MISSION_LOGIN_FB, MISSION_VIDEO };
+	private static readonly int[] MISSIONS = { MISSION_LOGIN_FB, MISSION_INVITE, MISSION_VIDEO };
 
 	private FBUtilities fbUtilities;
 

@@ -108,6 +108,7 @@ namespace UnityEngine
 	}
 
 	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, OSXEditor, LinuxPlayer }
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -117,6 +118,8 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static string persistentDataPath { get { return Path.GetTempPath(); } }
 		public static int targetFrameRate = 50;
+		/// <summary>The device's network state, read from the machine's interfaces; the host or a test may set it.</summary>
+		public static NetworkReachability internetReachability = System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 		/// <summary>The last URL the game opened; the stand-in opens nothing.</summary>
 		public static string openedURL;
 		public static bool quitRequested;

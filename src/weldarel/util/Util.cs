@@ -40,5 +40,21 @@ namespace weldarel.util {
 			GameObject obj = (GameObject)Object.Instantiate (prefab, parent);
 			return obj;
 		}
+
+		public static string StringColor(string text, string color){
+			return "<color=" + color + ">" + text + "</color>";
+		}
+
+		/// <summary>
+		/// A countdown in seconds as hours and minutes ("hh/mm"), or minutes and seconds under an hour.
+		/// </summary>
+		public static string calculatingTimeDisplay(long time, string format, string h, string m, string s){
+			long hh = time / 3600, mm = time % 3600 / 60, ss = time % 60;
+			return hh > 0 ? hh.ToString ("00") + h + mm.ToString ("00") + m : mm.ToString ("00") + m + ss.ToString ("00") + s;
+		}
+
+		public static bool CheckForInternetConnection(){
+			return Application.internetReachability != NetworkReachability.NotReachable;
+		}
 	}
 }

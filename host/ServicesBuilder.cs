@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+
+namespace Host
+{
+	/// <summary>The shop and free-gift prefabs, and what the store console lists for the diamond packs.</summary>
+	public static class ServicesBuilder
+	{
+		static readonly decimal[] prices = { 0.99m, 4.99m, 9.99m, 19.99m };
+
+		static GameObject ui(GameObject parent, string name)
+		{
+			GameObject go = new GameObject(name, typeof(RectTransform));
+			go.transform.SetParent(parent.transform, false);
+			return go;
+		}
+
+		public static void Register()
+		{
+			GameObject shop = Engine.UIPrefab("PopupShop");
+			GameObject[] rows = new GameObject[prices.Length];
+			for (int i = 0; i < rows.Length; i++)
+			{
+				rows[i] = ui(shop, "Pack" + i);
+				foreach (string label in new[] { "Title", "Price", "Diamon" }) ui(rows[i], label).AddComponent<Text>();
+			}
+			ui(shop, "Diamon").AddComponent<Text>();
+			PopupShop popup = shop.AddComponent<PopupShop>();
+			popup.labelDiamon = shop.transform.Find("Diamon").GetComponent<Text>();
+			popup.lstProduct = new DiamonProduct[rows.Length];
+			for (int i = 0; i < rows.Length; i++)
+			{
+				DiamonProduct row = popup.lstProduct[i] = rows[i].AddComponent<DiamonProduct>();
+				Text[] labels = rows[i].GetComponentsInChildren<Text>();
+				row.labelTitle = labels[0]; row.labelPrice = labels[1]; row.labelDiamon = labels[2];
+				StoreListing.products[IAPStore.PRODUCTS[i]] = new ProductMetadata { localizedTitle = IAPStore.DIAMONS[i] + " Diamonds", localizedDescription = "A pack of diamonds", isoCurrencyCode = "USD", localizedPrice = prices[i], localizedPriceString = "$" + prices[i] };
+			}
+			Resources.Register("Prefabs/Panel/PopupShop", shop);
+		}
+	}
+}
