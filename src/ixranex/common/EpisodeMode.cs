@@ -17,11 +17,11 @@ namespace ixranex.common {
 		{
 			// Team 1's king checked first, so if both kings hit 0 in the same block it counts as a
 			// loss.
-			if (simulate.Team1.theKing.getPoint(PointIndex.HP) == 0)
+			if (simulate.Team1.theKing.getCurrentPoint(PointIndex.HP) == 0)
 			{
 				result = Constant.LEFT_LOSE;
 			}
-			else if (simulate.Team2.theKing.getPoint(PointIndex.HP) == 0)
+			else if (simulate.Team2.theKing.getCurrentPoint(PointIndex.HP) == 0)
 			{
 				result = Constant.LEFT_WIN;
 			}

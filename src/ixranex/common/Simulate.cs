@@ -85,6 +85,7 @@ namespace ixranex.common
 				// 4. remove dead unit
 				this.removeDeadHero();
 				// hero buff dot dame --> 2 turn
+				this.checkBattleEffect();
 				// chay bang block time, xu ly voi bo bien xa
 				this.checkBattleOutputSkill();
 				// 5. check output skill cua unit --> do something at anystate

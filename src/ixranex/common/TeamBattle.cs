@@ -170,7 +170,7 @@ namespace ixranex.common
         }
 
         /// <summary>
-        /// Units whose base HP (stat 1 of point) has dropped to 0 or below are removed, and a
+        /// Units whose current HP (stat 1) has dropped to 0 or below are removed, and a
         /// removal action is recorded for each.
         /// </summary>
         public virtual void removeDeadHero(int blockTime)
@@ -179,7 +179,7 @@ namespace ixranex.common
             for (; i < aUnit.Count; i++)
             {
                 HeroUnit unit = aUnit[i];
-                if (unit.getPoint(1) <= 0)
+                if (unit.getCurrentPoint(1) <= 0)
                 {
                     aUnit.RemoveAt(i);
                     teamAction.addAction(new HeroSummonAction(unit.Id, unit.Team1));
@@ -355,7 +355,7 @@ namespace ixranex.common
         {
             foreach (HeroUnit unit in aUnit)
             {
-                if (unit.atkUnit != null && unit.atkUnit.getPoint(1) > 0 && BattleMath.distance(unit.pos, unit.atkUnit.pos) <= unit.getPoint(7))
+                if (unit.atkUnit != null && unit.atkUnit.getCurrentPoint(1) > 0 && BattleMath.distance(unit.pos, unit.atkUnit.pos) <= unit.getPoint(7))
                     continue;
                 else
                     unit.updateTarget(blockTime);

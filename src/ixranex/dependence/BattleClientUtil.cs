@@ -114,7 +114,7 @@ namespace ixranex.dependence
 			List<GenerateRequest> units = new List<GenerateRequest> ();
 			for (int i = 0; i < teamHero.Count; i++) {
 				GenerateRequest unit = new GenerateRequest ();
-				unit.UnitId = unit.UnitId;
+				unit.UnitId = teamHero [i].heroId;
 				// The stored position is an index into BattleConfig.posX and posY; an index past
 				// their length throws.
 				unit.PosX = BattleConfig.posX [teamHero [i].position];
@@ -194,6 +194,7 @@ namespace ixranex.dependence
 				foreach (float p in item.Params) {
 					requestActive.param.Add (p);
 				}
+				teamBattleProto.aRequestActive.Add (requestActive);
 			}
 			battleProto.aTeam.Add (teamBattleProto);
 			return battleProto;

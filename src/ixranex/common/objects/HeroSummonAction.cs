@@ -68,11 +68,11 @@ namespace ixranex.common.objects
 		}
 
 		/// <summary>
-		/// Throws for remove actions, because pos is null, and for addType outside 0–2.
+		/// A remove action reads "remove" and has no position. Throws for addType outside 0–2.
 		/// </summary>
 		public override string ToString ()
 		{
-			return "summon: team=" + team1 + ", addType=" + addName [addType] + ",heroId=" + heroId + ", hp=" + hp + ", moveSpeed=" + moveSpeed + ", x=" + pos.x + ", y=" + pos.y;
+			return (add ? "summon" : "remove") + ": team=" + team1 + ", addType=" + addName [addType] + ",heroId=" + heroId + ", hp=" + hp + ", moveSpeed=" + moveSpeed + ", x=" + pos?.x + ", y=" + pos?.y;
 		}
 	}
 }

@@ -382,7 +382,7 @@ namespace ixranex.common.units
 					// match it.
 					int newHeroId = simulate.ranUtil.nextHeroId();
 					id = newHeroId;
-					status = STATUS_ALIVE;
+					status = HERO_STATUS_ALIVE;
 				}
 			}
 		}
@@ -400,6 +400,7 @@ namespace ixranex.common.units
 				}
 				
 				currentPoint[pointIndex] += value;
+				if (add) aEffect.Add(new BuffEffect(pointIndex, value, hitPrefab, endBlock));
 				heroAction.addAction(new BuffPointAction(pointIndex, point[pointIndex], currentPoint[pointIndex], value, hitPrefab, add));
 
 			}
@@ -583,7 +584,7 @@ namespace ixranex.common.units
 		
 		public override bool alive()
 		{
-			return status == STATUS_ALIVE;
+			return status == HERO_STATUS_ALIVE;
 		}
 		
 		public override HeroUnit newInstance()

@@ -103,6 +103,7 @@ namespace ixranex.common.units
             // The opposing team is fetched before anything else, so simulate must already hold
             // both teams when a unit is deployed.
             this.oppTeam = simulate.getTeam(!team1);
+            this.myTeam = simulate.getTeam(team1);
             this.id = id;
             this.heroId = hUnit.HeroId;
             this.pos = new Position(posX, posY);
@@ -224,7 +225,7 @@ namespace ixranex.common.units
                 return false;
             }
 
-            if (atkUnit != null && atkUnit.getPoint(1) > 0)
+            if (atkUnit != null && atkUnit.getCurrentPoint(1) > 0)
             {
                 return false;
             }
@@ -232,7 +233,7 @@ namespace ixranex.common.units
             // With no living follow target, the unit heads to the enemy king. It moves a fixed
             // 0.02 units each step whatever its speed stat.
             Position pos = oppTeam.theKing.pos;
-            if (followUnit != null && followUnit.getPoint(1) > 0)
+            if (followUnit != null && followUnit.getCurrentPoint(1) > 0)
             {
                 pos = followUnit.pos;
             }
@@ -532,14 +533,14 @@ namespace ixranex.common.units
         }
 
         /// <summary>
-        /// The damage argument is ignored. Damage is recomputed from the attacker's stat 4 when
+        /// The damage argument is ignored. Damage is recomputed from the attacker's current stat 4 when
         /// this hero's id is 1, and from its stat 3 otherwise. HP is clamped at 0.
         /// </summary>
         public virtual void beAttack(HeroUnit atkHero, int skillIndex, float damage, int typeDamage, float[] bloodSteal, int hitPrefab, int blockTime)
         {
             if (this.alive())
             {
-                damage = heroId == 1 ? atkHero.getPoint(4) : atkHero.getPoint(3);
+                damage = heroId == 1 ? atkHero.getCurrentPoint(4) : atkHero.getCurrentPoint(3);
                 this.currentPoint[1] = currentPoint[1] > damage ? currentPoint[1] - damage : 0;
                 this.heroAction.addAction(new BeAttackAction(this.currentPoint[1], damage, false, typeDamage, hitPrefab));
             }
@@ -577,7 +578,7 @@ namespace ixranex.common.units
             float nearestDistance = 1000f;
             foreach (HeroUnit h in allyArr)
             {
-                if (h.getPoint(1) > 0)
+                if (h.getCurrentPoint(1) > 0)
                 {
                     if (point[6] == 1
                         || (point[6] == 2 && h.Tunit != 2)

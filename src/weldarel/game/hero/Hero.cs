@@ -1,0 +1,4 @@
+// The namespace TowerSoldier imports; nothing in it is called.
+namespace weldarel.game.hero
+{
+}
