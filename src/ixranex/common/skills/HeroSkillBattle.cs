@@ -3,8 +3,8 @@ using ixranex.common.units;
 namespace ixranex.common.skills
 {
 	/// <summary>
-	/// A skill as one unit has it: the skill, its level, its place in the unit's list and when it was
-	/// last cast.
+	/// A skill as one unit has it: the skill, its level, its place in the unit's list and the block
+	/// it was last cast in.
 	/// </summary>
 	public class HeroSkillBattle
 	{
@@ -14,7 +14,6 @@ namespace ixranex.common.skills
 		internal bool normalSkill;
 		internal float speed = 1;
 		internal int lastSkillBlock;
-		internal int lastSkillCount;
 
 		public HeroSkillBattle(Skills skill, int level)
 		{
@@ -32,7 +31,7 @@ namespace ixranex.common.skills
 
 		/// <summary>
 		/// Nothing fires while the unit's animation runs (blockTime up to timeEndAnimation). An attack
-		/// interval skill needs an attack target and Point[0] blocks since its last cast; the other
+		/// interval skill needs a living attack target and Point[0] blocks since its last cast; the other
 		/// triggers fire whenever they are asked.
 		/// </summary>
 		public virtual bool canSkill(HeroUnit unit, int blockTime, long timeEndAnimation)
@@ -43,15 +42,18 @@ namespace ixranex.common.skills
 			}
 			if (ActiveRequire.Type == ActiveRequire.RL_ATTACK_TIMEINTERVAL)
 			{
-				return unit.atkUnit != null && blockTime - lastSkillBlock >= ActiveRequire.Point[0];
+				return unit.atkUnit != null && unit.atkUnit.getCurrentPoint(PointIndex.HP) > 0
+					&& blockTime - lastSkillBlock >= ActiveRequire.Point[0];
 			}
 			return true;
 		}
 
+		/// <summary>
+		/// Marks the block of the last cast; the count is not kept.
+		/// </summary>
 		public virtual void setLastSkillInfor(int block, int count)
 		{
 			this.lastSkillBlock = block;
-			this.lastSkillCount = count;
 		}
 
 		public virtual Skills Skill
