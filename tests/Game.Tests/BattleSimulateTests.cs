@@ -4,7 +4,6 @@ using System.Linq;
 using ixranex.common;
 using ixranex.common.objects;
 using ixranex.common.request;
-using ixranex.common.skills;
 using ixranex.dependence;
 using pbmethod;
 using weldarel.database;
