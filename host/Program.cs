@@ -31,6 +31,7 @@ namespace Host
 		public static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>
 		{
 			{ "Splash", SplashBuilder.Build },
+			{ "TestScene", TestSceneBuilder.Build },
 		};
 
 		public static void Install() { Engine.SceneBuilder = Build; ServicesBuilder.Register(); }

@@ -40,6 +40,9 @@ public class Tower : Unit {
 
 	public override void hit (float damage) {
 		base.hit (damage);
+		for (int i = 0; i < eventHit.Length; i ++) {
+			eventHit [i].Invoke ();
+		}
 	}
 
 	/// <summary>

@@ -403,7 +403,7 @@ namespace UnityEngine
 			for (Type type = from.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(IDictionary).IsAssignableFrom(f.FieldType)) continue;
 					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
 					f.SetValue(to, remap(f.GetValue(from), map));
 				}
@@ -413,6 +413,7 @@ namespace UnityEngine
 		static object remap(object value, Dictionary<Object, Object> map)
 		{
 			if (value is Object o) { Object n; return (object)o != null && map.TryGetValue(o, out n) ? n : value; }
+			if (value is Events.UnityEvent ev) return ev.copy(map);
 			if (value is Array arr && !arr.GetType().GetElementType().IsValueType)
 			{
 				Array copy = (Array)arr.Clone();

@@ -13,6 +13,15 @@ namespace UnityEngine.Events
 		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+		/// <summary>A copy for an instantiated object: a call on an object inside the copy goes to its copy.</summary>
+		internal UnityEvent copy(Dictionary<Object, Object> map)
+		{
+			UnityEvent c = (UnityEvent)Activator.CreateInstance(GetType());
+			Object n;
+			foreach (UnityAction a in listeners)
+				c.listeners.Add(a.Target is Object o && map.TryGetValue(o, out n) ? (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), n, a.Method) : a);
+			return c;
+		}
 	}
 
 	public class UnityEvent<T0>

@@ -56,5 +56,20 @@ namespace weldarel.util {
 		public static bool CheckForInternetConnection(){
 			return Application.internetReachability != NetworkReachability.NotReachable;
 		}
+
+		/// <summary>
+		/// Whether two ranges touch: each is an ellipse around its point, its height 0.707 of its width (as
+		/// Unit.getPosDraw draws it), so stretching y by 1/0.707 makes them circles.
+		/// </summary>
+		public static bool checkCollider(Vector3 pos1, float range1, Vector3 pos2, float range2){
+			float dx = pos1.x - pos2.x;
+			float dy = (pos1.y - pos2.y) / 0.70710678f;
+			return dx * dx + dy * dy <= (range1 + range2) * (range1 + range2);
+		}
+
+		/// <summary>The turn about z that points the x axis from one point to another.</summary>
+		public static Quaternion getRotation(Transform trans, Vector3 from, Vector3 to){
+			return Quaternion.Euler(0, 0, Mathf.Atan2(to.y - from.y, to.x - from.x) * Mathf.Rad2Deg);
+		}
 	}
 }
