@@ -37,6 +37,27 @@ namespace Host
 				StoreListing.products[IAPStore.PRODUCTS[i]] = new ProductMetadata { localizedTitle = IAPStore.DIAMONS[i] + " Diamonds", localizedDescription = "A pack of diamonds", isoCurrencyCode = "USD", localizedPrice = prices[i], localizedPriceString = "$" + prices[i] };
 			}
 			Resources.Register("Prefabs/Panel/PopupShop", shop);
+
+			GameObject cell = Engine.UIPrefab("CellFreeGift");
+			ui(cell, "Icon").AddComponent<Image>();
+			foreach (string label in new[] { "Name", "Time" }) ui(cell, label).AddComponent<Text>();
+			ui(ui(cell, "Button"), "Text").AddComponent<Text>();
+			CellFreeGift c = cell.AddComponent<CellFreeGift>();
+			Text[] texts = cell.GetComponentsInChildren<Text>();
+			c.txtName = texts[0]; c.txtTime = texts[1]; c.txtBtn = texts[2];
+			c.imgIcon = cell.GetComponentInChildren<Image>();
+			c.sprIcon = new[] { new Sprite { name = "IconFacebook" }, new Sprite { name = "IconInvite" }, new Sprite { name = "IconVideo" } };
+			Resources.Register("Prefabs/Panel/CellFreeGift", cell);
+
+			GameObject panel = Engine.UIPrefab("PanelFreeGift");
+			GameObject content = ui(ui(ui(panel, "Scroll"), "Viewport"), "Content");
+			ScrollRect scroll = panel.transform.Find("Scroll").gameObject.AddComponent<ScrollRect>();
+			scroll.viewport = (RectTransform)content.transform.parent;
+			scroll.content = (RectTransform)content.transform;
+			scroll.viewport.sizeDelta = new Vector2(600, 400);
+			scroll.content.sizeDelta = new Vector2(600, 360);
+			panel.AddComponent<PanelFreeGift>().lGoup = content;
+			Resources.Register("Prefabs/Panel/PanelFreeGift", panel);
 		}
 	}
 }

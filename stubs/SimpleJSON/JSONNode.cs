@@ -48,5 +48,6 @@ namespace SimpleJSON
 	public class JSONArray : JSONNode
 	{
 		public JSONArray(JsonElement e) : base(e) { }
+		public System.Collections.IEnumerator GetEnumerator() { for (int i = 0; i < Count; i++) yield return this[i]; }
 	}
 }
