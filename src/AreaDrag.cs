@@ -27,10 +27,10 @@ public class AreaDrag : MonoBehaviour,IDragHandler,IPointerDownHandler,IPointerU
 				pos=Camera.main.ScreenToWorldPoint(pos);
 				pos.z=0;
 				int index=gameController.currentUnit;
-				// Dropping only hides the drag preview; index and pos are computed here but not
-				// used.
+				// The drag preview is hidden and the selected unit is deployed at the drop point.
 				clone.SetActive(false);
 				clone=null;
+				gameController.requestUnit(pos.x,pos.y);
 
 			}else{
 				clone.SetActive(false);

@@ -109,10 +109,10 @@ public class UserModel {
 	}
 
 	public static void useStamina(){
-		// Stamina goes up on use here; reaching MAX_STAMINA starts the timer saved in TickLast.
-		stamina++;
+		// A use takes one stamina; the first use from full starts the refill timer saved in TickLast.
+		stamina--;
 
-		if (stamina == MAX_STAMINA) {
+		if (stamina == MAX_STAMINA - 1) {
 			PlayerPrefs.SetString("TickLast", UnbiasedTime.Instance.Now().Ticks + string.Empty);
 		}
 		PlayerPrefs.SetInt ("Stamina", stamina);
