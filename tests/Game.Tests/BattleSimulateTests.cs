@@ -185,5 +185,19 @@ namespace Game.Tests
 
 			Assert.Equal(Constant.LEFT_LOSE, Fight(new int[0], new[] { 4 }).validate());
 		}
+	
+		[Fact]
+		public void UnitsFallingInOneBlockAreAllRemovedInIt()
+		{
+			DefaultMode mode = Fight(new int[0], new[] { 2, 3 });
+			Step(mode, 150);
+			var team = ((Simulate)typeof(DefaultMode).GetField("simulate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(mode)).getTeam(false);
+			var units = team.getaUnit().Where(u => u != team.theKing).ToList();
+			Assert.Equal(2, units.Count);
+			foreach (var unit in units) unit.CurrentPoint[PointIndex.HP] = 0;
+			var acts = Step(mode, 1);
+			Assert.Equal(2, acts.Count(x => x.a is HeroSummonAction s && !s.add));
+			Assert.Equal(new[] { team.theKing }, team.getaUnit());
+		}
 	}
 }

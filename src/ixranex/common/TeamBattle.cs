@@ -181,7 +181,7 @@ namespace ixranex.common
                 HeroUnit unit = aUnit[i];
                 if (unit.getCurrentPoint(1) <= 0)
                 {
-                    aUnit.RemoveAt(i);
+                    aUnit.RemoveAt(i--);
                     teamAction.addAction(new HeroSummonAction(unit.Id, unit.Team1));
                 }
             }
