@@ -31,6 +31,7 @@ namespace Host
 		public static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>
 		{
 			{ "Splash", SplashBuilder.Build },
+			{ "LevelScene", LevelSceneBuilder.Build },
 			{ "TestScene", TestSceneBuilder.Build },
 		};
 

@@ -1,0 +1,107 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	/// <summary>"LevelScene": the 1136 x 640 canvas with the 2272 x 1280 map of 61 level nodes (hidden until
+	/// revealed), the upgrade panel (unit list and PopupUpLevelHero), settings, the popup canvas and "Script"
+	/// with LevelScene; and the prefabs the map loads.</summary>
+	public static class LevelSceneBuilder
+	{
+		public static void Build()
+		{
+			RegisterPrefabs();
+			GameObject canvas = new GameObject("Canvas", typeof(RectTransform));
+			GameObject script = new GameObject("Script");
+			canvas.SetActive(false);
+			script.SetActive(false);
+			((RectTransform)canvas.transform).sizeDelta = new Vector2(1136, 640);
+			canvas.AddComponent<CanvasAdjust>().canvasScaler = canvas.AddComponent<CanvasScaler>();
+
+			LevelScene scene = script.AddComponent<LevelScene>();
+			scene.content = (RectTransform)UI(canvas, "Map").transform;
+			scene.content.sizeDelta = new Vector2(2272, 1280);
+			for (int i = 0; i < 61; i++)
+			{
+				GameObject node = UI(scene.content.gameObject, "Level" + (i + 1));
+				node.transform.localPosition = new Vector3(150 + (i % 10) * 220, 100 + (i / 10) * 180);
+				LevelItem item = node.AddComponent<LevelItem>();
+				item.icon = UI(node, "Icon").AddComponent<Image>();
+				item.labelLevel = UI(node, "Label").AddComponent<Text>();
+				item.star = new GameObject[3];
+				for (int s = 0; s < 3; s++)
+				{
+					item.star[s] = UI(node, "Star" + s);
+					UI(item.star[s], "Fill").SetActive(false);
+					item.star[s].SetActive(false);
+				}
+				node.SetActive(false);
+			}
+
+			scene.contentUpgrade = UI(canvas, "Upgrade");
+			scene.contentUnit = (RectTransform)UI(UI(scene.contentUpgrade, "Units"), "Content").transform;
+			GameObject popup = UI(scene.contentUpgrade, "PopupUpLevelHero");
+			PopupUpLevelHero p = popup.AddComponent<PopupUpLevelHero>();
+			p.icon = UI(popup, "Icon").AddComponent<Image>();
+			p.labelName = Label(popup, "Name"); p.labelType = Label(popup, "Type"); p.labelTarget = Label(popup, "Target");
+			p.labelHealth = Label(popup, "Health"); p.labelDamage = Label(popup, "Damage"); p.labelArea = Label(popup, "Area");
+			p.labelMoveSpeed = Label(popup, "MoveSpeed"); p.labelRange = Label(popup, "Range"); p.labelDesc = Label(popup, "Desc");
+			p.btnUnlock = UI(popup, "BtnUnlock");
+			p.labelPrice = UI(p.btnUnlock, "Price").AddComponent<Text>();
+			p.labelUpgrade = Label(popup, "Upgrade");
+			p.btnUpgrade = p.labelUpgrade.transform.parent.gameObject.AddComponent<Image>();
+			p.labelStar = Label(popup, "Star"); p.labelNote = Label(popup, "Note");
+			scene.contentUpgrade.SetActive(false);
+
+			scene.popupSetting = UI(canvas, "Setting");
+			scene.popupSetting.SetActive(false);
+			scene.btnUpgrade = UI(canvas, "BtnUpgrade");
+			scene.btnUpgrade.SetActive(false);
+			scene.btnMoregame = UI(canvas, "BtnMoregame");
+			scene.btnMoregame.SetActive(false);
+
+			UI(new GameObject("CanvasPopup", typeof(RectTransform)), "Panel");
+			canvas.SetActive(true);
+			script.SetActive(true);
+		}
+
+		/// <summary>A UI child under parent.</summary>
+		static GameObject UI(GameObject parent, string name)
+		{
+			GameObject go = new GameObject(name, typeof(RectTransform));
+			go.transform.SetParent(parent.transform, false);
+			return go;
+		}
+
+		/// <summary>A popup row: its label is the row's child, as the popup hides rows by the label's parent.</summary>
+		static Text Label(GameObject parent, string row)
+		{
+			return UI(UI(parent, row), "Value").AddComponent<Text>();
+		}
+
+		static void RegisterPrefabs()
+		{
+			GameObject unit = Engine.UIPrefab("UnitItem");
+			Image icon = UI(unit, "Icon").AddComponent<Image>(), focus = UI(unit, "Focus").AddComponent<Image>(), imgLock = UI(unit, "Lock").AddComponent<Image>();
+			focus.gameObject.SetActive(false);
+			imgLock.gameObject.SetActive(false);
+			Text point = UI(unit, "Point").AddComponent<Text>(), labelLv = UI(unit, "Level").AddComponent<Text>();
+			UnitSelect select = unit.AddComponent<UnitSelect>();
+			select.icon = icon; select.focus = focus; select.imgLock = imgLock; select.point = point; select.labelLv = labelLv;
+			Resources.Register("Prefabs/LevelScene/UnitItem", unit);
+
+			GameObject rate = Engine.UIPrefab("PanelRate");
+			rate.AddComponent<PanelRate>();
+			Resources.Register("Prefabs/Panel/PanelRate", rate);
+
+			GameObject unlock = Engine.UIPrefab("Unlock");
+			Image hero = UI(unlock, "Icon").AddComponent<Image>();
+			Text label = UI(unlock, "Label").AddComponent<Text>();
+			UnlockUnit u = unlock.AddComponent<UnlockUnit>();
+			u.iconHero = hero; u.txtLabel = label;
+			Resources.Register("Images/Icon/Unlock", unlock);
+
+			Resources.Register("Prefabs/Tutorial/TutUpgrade", Engine.UIPrefab("TutUpgrade"));
+		}
+	}
+}
