@@ -10,7 +10,6 @@ namespace Host
 	{
 		public static void Build()
 		{
-			RegisterPrefabs();
 			GameObject canvas = new GameObject("Canvas", typeof(RectTransform));
 			GameObject script = new GameObject("Script");
 			canvas.SetActive(false);
@@ -40,17 +39,7 @@ namespace Host
 
 			scene.contentUpgrade = UI(canvas, "Upgrade");
 			scene.contentUnit = (RectTransform)UI(UI(scene.contentUpgrade, "Units"), "Content").transform;
-			GameObject popup = UI(scene.contentUpgrade, "PopupUpLevelHero");
-			PopupUpLevelHero p = popup.AddComponent<PopupUpLevelHero>();
-			p.icon = UI(popup, "Icon").AddComponent<Image>();
-			p.labelName = Label(popup, "Name"); p.labelType = Label(popup, "Type"); p.labelTarget = Label(popup, "Target");
-			p.labelHealth = Label(popup, "Health"); p.labelDamage = Label(popup, "Damage"); p.labelArea = Label(popup, "Area");
-			p.labelMoveSpeed = Label(popup, "MoveSpeed"); p.labelRange = Label(popup, "Range"); p.labelDesc = Label(popup, "Desc");
-			p.btnUnlock = UI(popup, "BtnUnlock");
-			p.labelPrice = UI(p.btnUnlock, "Price").AddComponent<Text>();
-			p.labelUpgrade = Label(popup, "Upgrade");
-			p.btnUpgrade = p.labelUpgrade.transform.parent.gameObject.AddComponent<Image>();
-			p.labelStar = Label(popup, "Star"); p.labelNote = Label(popup, "Note");
+			Popup(scene.contentUpgrade);
 			scene.contentUpgrade.SetActive(false);
 
 			scene.popupSetting = UI(canvas, "Setting");
@@ -63,6 +52,23 @@ namespace Host
 			UI(new GameObject("CanvasPopup", typeof(RectTransform)), "Panel");
 			canvas.SetActive(true);
 			script.SetActive(true);
+		}
+
+		/// <summary>The unit popup under parent (TestScene's troop panel has one too).</summary>
+		public static PopupUpLevelHero Popup(GameObject parent)
+		{
+			GameObject popup = UI(parent, "PopupUpLevelHero");
+			PopupUpLevelHero p = popup.AddComponent<PopupUpLevelHero>();
+			p.icon = UI(popup, "Icon").AddComponent<Image>();
+			p.labelName = Label(popup, "Name"); p.labelType = Label(popup, "Type"); p.labelTarget = Label(popup, "Target");
+			p.labelHealth = Label(popup, "Health"); p.labelDamage = Label(popup, "Damage"); p.labelArea = Label(popup, "Area");
+			p.labelMoveSpeed = Label(popup, "MoveSpeed"); p.labelRange = Label(popup, "Range"); p.labelDesc = Label(popup, "Desc");
+			p.btnUnlock = UI(popup, "BtnUnlock");
+			p.labelPrice = UI(p.btnUnlock, "Price").AddComponent<Text>();
+			p.labelUpgrade = Label(popup, "Upgrade");
+			p.btnUpgrade = p.labelUpgrade.transform.parent.gameObject.AddComponent<Image>();
+			p.labelStar = Label(popup, "Star"); p.labelNote = Label(popup, "Note");
+			return p;
 		}
 
 		/// <summary>A UI child under parent.</summary>
@@ -79,7 +85,8 @@ namespace Host
 			return UI(UI(parent, row), "Value").AddComponent<Text>();
 		}
 
-		static void RegisterPrefabs()
+		/// <summary>The map's prefabs; the unit item is TestScene's too.</summary>
+		public static void RegisterPrefabs()
 		{
 			GameObject unit = Engine.UIPrefab("UnitItem");
 			Image icon = UI(unit, "Icon").AddComponent<Image>(), focus = UI(unit, "Focus").AddComponent<Image>(), imgLock = UI(unit, "Lock").AddComponent<Image>();

@@ -35,7 +35,7 @@ namespace Host
 			{ "TestScene", TestSceneBuilder.Build },
 		};
 
-		public static void Install() { Engine.SceneBuilder = Build; ServicesBuilder.Register(); }
+		public static void Install() { Engine.SceneBuilder = Build; ServicesBuilder.Register(); LevelSceneBuilder.RegisterPrefabs(); }
 
 		public static void Build(string name)
 		{
