@@ -48,6 +48,7 @@ namespace Host
 			}
 			b.panelChose = UI(canvas, "PanelChose");
 			b.panelTroop = UI(b.panelChose, "Troop");
+			b.contentUnit = UI(b.panelTroop, "Content").transform;
 			b.panelTroop.SetActive(false);
 			GameObject point = UI(canvas, "Point");
 			point.AddComponent<Animator>();
@@ -120,8 +121,14 @@ namespace Host
 			GameObject reset = Engine.UIPrefab("PopupResetGame");
 			reset.AddComponent<PopupResetGame>();
 			Resources.Register("Prefabs/Panel/PopupResetGame", reset);
-			foreach (string tut in new[] { "Tut1", "Tut1_1", "Tut1_2", "Tut1_3", "Tut2", "Tut3", "Tut4", "Tut5", "Tut5_1", "TutorialHand", "TutorialHand1", "TutorialHand2" })
-				Resources.Register("Prefabs/Tutorial/" + tut, Engine.UIPrefab(tut));
+			foreach (string name in new[] { "Tut1", "Tut1_1", "Tut1_2", "Tut1_3", "Tut2", "Tut3", "Tut4", "Tut5", "Tut5_1", "TutorialHand", "TutorialHand1", "TutorialHand2" })
+			{
+				GameObject tut = Engine.UIPrefab(name);
+				UI(tut, "ToolTip").AddComponent<ToolTipChild>();
+				tut.AddComponent<Animator>();
+				tut.AddComponent<TutorialScript>();
+				Resources.Register("Prefabs/Tutorial/" + name, tut);
+			}
 
 			GameObject arrow = Engine.Prefab("Arrow");
 			arrow.AddComponent<Animator>();

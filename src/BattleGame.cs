@@ -27,6 +27,7 @@ public class BattleGame : ADownload {
 	public UnitItem[] lstItem;
 	public GameObject panelChose;
 	public GameObject panelTroop;
+	public Transform contentUnit;
 	public Text txtPoint;
 	public Text txtTime;
 	public PanelTimeUp panelTimeUp;
@@ -63,6 +64,9 @@ public class BattleGame : ADownload {
 			unit.initData(false);
 			unit.run = true;
 			lstUnit2.Add(unit);
+		}
+		foreach (UnitModel model in UserModel.lstUnitData) {
+			Util.createPrefab("Prefabs/LevelScene/UnitItem", contentUnit).GetComponent<UnitSelect>().init(model);
 		}
 		choseUnit();
 		TutorialManager.showTutorialFirst(this);

@@ -118,6 +118,8 @@ namespace Game.Tests
 			Engine.Step(2);
 			Assert.False(laser.laser.gameObject.activeSelf);
 
+			TowerPrison prison = (TowerPrison)g.initPlayer(false, 105, new Vector3(8, -4), 2);
+			Assert.Equal("Lvl2", prison.lstPrison[0].skeleton.skinName);
 			Put<TowerLighting>(g, false, 104, 3, 3.5f);
 			List<Soldier> chain = new List<Soldier>();
 			for (int i = 0; i < 4; i++) chain.Add(Put<Soldier>(g, true, 2, 3 - i * 1.5f, 2.5f));

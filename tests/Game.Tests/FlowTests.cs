@@ -161,5 +161,67 @@ namespace Game.Tests
 			Assert.Equal("LevelScene", Application.loadedLevelName);
 			Assert.Empty(Engine.Errors);
 		}
+
+		[Fact]
+		public void TroopsArePickedIntoTheBarUpToItsSlotsBlockedOnesRefusedAndTheFightNeedsSome()
+		{
+			PlayerPrefs.SetInt("LevelMap", 60);
+			PlayerPrefs.SetInt("Diamon", 150);
+			BattleGame g = FieldTests.Field();
+			g.btnAttack();
+			Assert.False(g.isStart);
+			g.showTroop();
+			UnitSelect[] list = g.contentUnit.GetComponentsInChildren<UnitSelect>();
+			UserModel.lstUnitBlock.Add(list[1].unit.id);
+			list[1].init(list[1].unit);
+			foreach (UnitSelect item in list) item.unitSelect();
+			UserModel.lstUnitBlock.Clear();
+			Assert.Equal(new[] { 2, 35, 11, 6, 12 }, UserModel.lstUnit.ToArray());
+			Assert.True(g.lstItem[4].icon.gameObject.activeSelf);
+			Assert.Equal("lock", g.lstItem[5].icon.sprite.name);
+			g.lstItem[5].unitClick();
+			g.popupBuySlot.buy();
+			list[7].unitSelect();
+			list[8].unitSelect();
+			Assert.Equal(6, UserModel.lstUnit.Count);
+			Assert.True(g.lstItem[5].icon.gameObject.activeSelf);
+			g.btnAttack();
+			Assert.True(g.isStart);
+			Assert.False(g.panelChose.activeSelf);
+			Assert.Empty(Engine.Errors);
+		}
+
+		[Fact]
+		public void TutorialStepsActOnceAndRemoveThemselves()
+		{
+			UserModel.currentLevel = 1;
+			BattleGame g = FieldTests.Field();
+			GameObject.Find("Tut1(Clone)").GetComponent<TutorialScript>().showTroop();
+			Engine.Step();
+			Assert.True(g.panelTroop.activeSelf);
+			Assert.Null(GameObject.Find("Tut1(Clone)"));
+			GameObject.Find("Tut1_1(Clone)").GetComponent<TutorialScript>().choseTroop(2);
+			GameObject.Find("Tut1_2(Clone)").GetComponent<TutorialScript>().battle();
+			Assert.True(g.isStart);
+			TutorialScript hand = GameObject.Find("TutorialHand(Clone)").GetComponent<TutorialScript>();
+			hand.viewEnemy();
+			Assert.True(g.rangeObj.activeSelf && g.unitDesc.gameObject.activeSelf);
+			Assert.Equal("Tower", g.unitDesc.labelName.text);
+			TutorialScript step = GameObject.Find("Tut1_3(Clone)").GetComponent<TutorialScript>();
+			step.pauseGame();
+			Assert.Equal(0, Time.timeScale);
+			g.selectUnit(0);
+			Pointer(300, 300);
+			step.requestTroopLv4_1();
+			Assert.Equal(1, Time.timeScale);
+			Assert.Single(g.lstUnit1);
+			Assert.Equal("Tut4_Step2", step.GetComponent<Animator>().current);
+			Engine.Step();
+			Assert.NotNull(GameObject.Find("Tut1_3(Clone)"));
+			Assert.Null(GameObject.Find("TutorialHand(Clone)"));
+			FieldTests.Field();
+			Assert.Null(GameObject.Find("Tut1(Clone)"));
+			Assert.Empty(Engine.Errors);
+		}
 	}
 }
