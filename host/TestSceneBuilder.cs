@@ -49,6 +49,7 @@ namespace Host
 			b.panelChose = UI(canvas, "PanelChose");
 			b.panelTroop = UI(b.panelChose, "Troop");
 			b.contentUnit = UI(b.panelTroop, "Content").transform;
+			LevelSceneBuilder.Popup(b.panelTroop);
 			b.panelTroop.SetActive(false);
 			GameObject point = UI(canvas, "Point");
 			point.AddComponent<Animator>();

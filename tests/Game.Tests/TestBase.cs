@@ -19,6 +19,7 @@ namespace Game.Tests
 			Engine.Reset();
 			PlayerPrefs.DeleteAll();
 			UnbiasedTime.Instance.offset = TimeSpan.Zero;
+			GGSocial.login = false;
 			Scenes.Install();
 			Console.SetOut(log);
 		}
