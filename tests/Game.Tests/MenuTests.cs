@@ -26,6 +26,7 @@ namespace Game.Tests
 			UserModel.clearLevel(1, 2);
 			PlayerPrefs.SetInt("CountToRate", 25);
 			UserModel.newUnit = HeroUnit.WIZARD;
+			GGSocial.login = false;
 			LevelScene scene = Open(12, 12);
 
 			Assert.NotNull(GameObject.Find("Canvas/Map/Level20"));
