@@ -108,7 +108,9 @@ namespace Host
 			u.iconHero = hero; u.txtLabel = label;
 			Resources.Register("Images/Icon/Unlock", unlock);
 
-			Resources.Register("Prefabs/Tutorial/TutUpgrade", Engine.UIPrefab("TutUpgrade"));
+			GameObject tut = Engine.UIPrefab("TutUpgrade");
+			tut.AddComponent<TutorialScript>();
+			Resources.Register("Prefabs/Tutorial/TutUpgrade", tut);
 		}
 	}
 }

@@ -211,8 +211,14 @@ namespace Game.Tests
 
 			UserModel.lstUnitBlock.Add(HeroUnit.HORSE);
 			healer.init(UserModel.getUnit(HeroUnit.HORSE));
-			UserModel.lstUnitBlock.Clear();
 			Assert.True(healer.blockUnit);
+
+			BattleGame g = FieldTests.Field();
+			g.showTroop();
+			System.Array.Find(g.contentUnit.GetComponentsInChildren<UnitSelect>(), u => u.unit.id == HeroUnit.HORSE).unitSelect();
+			UserModel.lstUnitBlock.Clear();
+			Assert.Equal("Unit blocked this level.", GameObject.Find("PopupUpLevelHero").GetComponent<PopupUpLevelHero>().labelDesc.text);
+			Assert.Empty(UserModel.lstUnit);
 		}
 
 		[Fact]
@@ -220,9 +226,10 @@ namespace Game.Tests
 		{
 			PlayerPrefs.SetInt("Star", 1);
 			LevelScene scene = Open(15, 0);
-			Assert.NotNull(Popups.Find("TutUpgrade(Clone)"));
-			scene.showUpgrade();
+			Popups.Find("TutUpgrade(Clone)").GetComponent<TutorialScript>().showUpgrade();
 			Engine.Step();
+			Assert.True(scene.contentUpgrade.activeSelf);
+			Assert.Null(Popups.Find("TutUpgrade(Clone)"));
 			PopupUpLevelHero p = Popup(scene);
 			p.levelUp();
 			Assert.Contains("Toast: 星星不足", Log);
