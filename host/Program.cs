@@ -33,6 +33,7 @@ namespace Host
 			{ "Splash", SplashBuilder.Build },
 			{ "LevelScene", LevelSceneBuilder.Build },
 			{ "TestScene", TestSceneBuilder.Build },
+			{ "BattleScene", BattleSceneBuilder.Build },
 		};
 
 		public static void Install() { Engine.SceneBuilder = Build; ServicesBuilder.Register(); LevelSceneBuilder.RegisterPrefabs(); }

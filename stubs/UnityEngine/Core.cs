@@ -147,6 +147,7 @@ namespace UnityEngine
 		public void Play(string stateName) { Play(stateName, -1, 0); }
 		public void Play(string stateName, int layer) { Play(stateName, layer, 0); }
 		public void Play(string stateName, int layer, float normalizedTime) { played.Add(stateName); }
+		public void Play(int stateNameHash) { played.Add(stateNameHash.ToString()); }
 		public void SetTrigger(string name) { parameters[name] = true; }
 		public void ResetTrigger(string name) { parameters.Remove(name); }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
