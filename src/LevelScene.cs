@@ -52,7 +52,8 @@ public class LevelScene : ADownload {
 	}
 
 	void Start(){
-		// The rating prompt appears once the counter reaches 25.
+		// Each opening of the map counts; the rating prompt appears once the counter reaches 25.
+		UserModel.setCountToRate ();
 		if (UserModel.getCountToRate () >= 25) {
 			GameObject obj = (GameObject)Instantiate (Util.createPrefab ("Prefabs/Panel/PanelRate"));
 			obj.transform.SetParent (Util.CanvasPopupPanel);

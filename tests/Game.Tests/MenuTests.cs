@@ -24,7 +24,7 @@ namespace Game.Tests
 		public void OpeningTheMapShowsLevelsUnitsNoticesAndSignsIn()
 		{
 			UserModel.clearLevel(1, 2);
-			PlayerPrefs.SetInt("CountToRate", 25);
+			PlayerPrefs.SetInt("CountToRate", 24);
 			UserModel.newUnit = HeroUnit.WIZARD;
 			GGSocial.login = false;
 			LevelScene scene = Open(12, 12);
@@ -134,7 +134,7 @@ namespace Game.Tests
 			Engine.Step();
 			Assert.Null(Popups.Find("PanelRate(Clone)"));
 
-			PlayerPrefs.SetInt("CountToRate", 25);
+			PlayerPrefs.SetInt("CountToRate", 24);
 			Engine.LoadScene("LevelScene");
 			Engine.Step();
 			Popups.Find("PanelRate(Clone)").GetComponent<PanelRate>().onClick(0);
@@ -159,12 +159,23 @@ namespace Game.Tests
 			Assert.Empty(UserModel.lstUnit);
 			Assert.Equal(0, UserModel.levelMap);
 			Assert.Equal(UserModel.MAX_STAMINA, UserModel.stamina);
-			Assert.Equal(0, UserModel.getCountToRate());
+			Assert.Equal(1, UserModel.getCountToRate());
 
 			Application.quitRequested = false;
 			Input.keysDown.Add(KeyCode.Escape);
 			Engine.Step();
 			Assert.True(Application.quitRequested);
+		}
+
+		[Fact]
+		public void RatePromptComesOnTheTwentyFifthOpening()
+		{
+			PlayerPrefs.SetInt("CountToRate", 23);
+			Open(0, 0);
+			Assert.Null(Popups.Find("PanelRate(Clone)"));
+			Engine.LoadScene("LevelScene");
+			Engine.Step();
+			Assert.NotNull(Popups.Find("PanelRate(Clone)"));
 		}
 
 		[Fact]
