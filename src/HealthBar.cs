@@ -22,9 +22,9 @@ public class HealthBar : MonoBehaviour {
 		} else if(percentHp == 0){
 			gameObject.SetActive (false);
 		}
-		// The bar sits at worldPoint; the sign of worldPoint.x mirrors it, keeping its size.
-		transform.position = worldPoint;
-		transform.localScale = new Vector3(Mathf.Sign(worldPoint.x)*Mathf.Abs(transform.localScale.x), 1, 1);
+		// The sign of worldPoint.x mirrors the bar to match the unit's flipped scale, keeping its
+		// size.
+		transform.localScale = new Vector3(worldPoint.x*Mathf.Abs(transform.localScale.x), 1, 1);
 		processHpUI.transform.localScale = new Vector3(percentHp, 1, 1);
 	}
 

@@ -236,7 +236,8 @@ public class UnitController : MonoBehaviour
 			// unit.
 			float ratio = currentHp / maxHp;
 			Vector3 currentPos = new Vector3(posHpBar.transform.position.x, posHpBar.transform.position.y);
-			healthBar.updateProcessHP(currentPos, ratio);
+			healthBar.transform.position = currentPos;
+			healthBar.updateProcessHP(Vector3.one, ratio);
 		}
 	}
 	

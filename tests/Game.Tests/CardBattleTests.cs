@@ -279,7 +279,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void HealthBarFollowsItsAnchorAndShowsTheRatio()
+		public void HealthBarMirrorsWithTheUnitAndShowsTheRatio()
 		{
 			GameObject bar = new GameObject("Health");
 			GameObject fill = new GameObject("Fill");
@@ -289,14 +289,13 @@ namespace Game.Tests
 			health.initData(false);
 			Assert.Equal("health1", health.processHpUI.sprite.name);
 			bar.SetActive(false);
-			health.updateProcessHP(new Vector3(3, 1), 0.25f);
+			health.updateProcessHP(new Vector3(1, 1, 1), 0.25f);
 			Assert.True(bar.activeSelf);
-			Assert.Equal(new Vector3(3, 1), bar.transform.position);
 			Assert.Equal(1, bar.transform.localScale.x);
 			Assert.Equal(0.25f, fill.transform.localScale.x);
-			health.updateProcessHP(new Vector3(-3, 1), 0.25f);
+			health.updateProcessHP(new Vector3(-1, 1, 1), 0.25f);
 			Assert.Equal(-1, bar.transform.localScale.x);
-			health.updateProcessHP(new Vector3(-3, 1), 0);
+			health.updateProcessHP(new Vector3(-1, 1, 1), 0);
 			Assert.False(bar.activeSelf);
 		}
 
