@@ -77,7 +77,7 @@ namespace Game.Tests
 		{
 			DefaultMode mode = Fight(new[] { 4, 2 }, new[] { 2 });
 			Assert.Equal(Constant.LEFT_WIN, mode.validate());
-			Assert.Contains("remove: team=False", Log);
+			Assert.Contains("summon: team=False, addType=PREPARED_DEPLOY,heroId=0, hp=0, moveSpeed=0, x=, y=", Log);
 			Assert.Contains("heroId 2 -> damage: hp=0, looseHP=120", Log);
 			Assert.Equal(mode.CurrentBlock, mode.BlockEnd);
 		}

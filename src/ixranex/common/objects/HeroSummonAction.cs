@@ -68,11 +68,11 @@ namespace ixranex.common.objects
 		}
 
 		/// <summary>
-		/// A remove action reads "remove" and has no position. Throws for addType outside 0–2.
+		/// A remove action has no position, so its x and y print empty. Throws for addType outside 0–2.
 		/// </summary>
 		public override string ToString ()
 		{
-			return (add ? "summon" : "remove") + ": team=" + team1 + ", addType=" + addName [addType] + ",heroId=" + heroId + ", hp=" + hp + ", moveSpeed=" + moveSpeed + ", x=" + pos?.x + ", y=" + pos?.y;
+			return "summon: team=" + team1 + ", addType=" + addName [addType] + ",heroId=" + heroId + ", hp=" + hp + ", moveSpeed=" + moveSpeed + ", x=" + pos?.x + ", y=" + pos?.y;
 		}
 	}
 }
