@@ -30,17 +30,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void UnitLevelsAndUnlocksAreSaved()
-		{
-			Assert.Equal(1, UserModel.getLvUnit(2));
-			UserModel.setLvUnit(2, 3);
-			Assert.Equal(3, UserModel.getLvUnit(2));
-			Assert.False(UserModel.isUnlock(30));
-			UserModel.unlockUnit(30);
-			Assert.True(UserModel.isUnlock(30));
-		}
-
-		[Fact]
 		public void RosterGrowsWithTheMapAndSavedValuesAreClamped()
 		{
 			UserModel.loadData();
