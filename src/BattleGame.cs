@@ -68,7 +68,7 @@ public class BattleGame : ADownload {
 		foreach (UnitModel model in UserModel.lstUnitData) {
 			Util.createPrefab("Prefabs/LevelScene/UnitItem", contentUnit).GetComponent<UnitSelect>().init(model);
 		}
-		choseUnit();
+		showBar();
 		TutorialManager.showTutorialFirst(this);
 	}
 
@@ -321,8 +321,14 @@ public class BattleGame : ADownload {
 
 	// ---- choosing troops
 
-	/// <summary>Fills the deploy bar from UserModel.lstUnit; the slot past MAX_UNIT stays locked until bought.</summary>
+	/// <summary>A troop was chosen: the deploy bar shows it, and the tutorial's next step.</summary>
 	public void choseUnit(){
+		showBar();
+		TutorialManager.choseTroop(this);
+	}
+
+	/// <summary>Fills the deploy bar from UserModel.lstUnit; the slot past MAX_UNIT stays locked until bought.</summary>
+	void showBar(){
 		for (int i = 0; i < lstItem.Length; i++) {
 			if (i < UserModel.lstUnit.Count) {
 				lstItem[i].init(i, UserModel.getUnit(UserModel.lstUnit[i]));
@@ -334,7 +340,6 @@ public class BattleGame : ADownload {
 				lstItem[i].lockUnit();
 			}
 		}
-		TutorialManager.choseTroop(this);
 	}
 
 	public void showTroop(){
@@ -349,7 +354,7 @@ public class BattleGame : ADownload {
 	public void buySlot(){
 		UserModel.diamon -= UserModel.priceSlot;
 		UserModel.slotAdd = true;
-		choseUnit();
+		showBar();
 	}
 
 	/// <summary>Starts the fight once troops are chosen.</summary>

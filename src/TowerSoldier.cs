@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using ixranex.common;
+using weldarel.game.hero;
 
 public class TowerSoldier : Tower
 {

@@ -196,6 +196,7 @@ namespace Game.Tests
 		{
 			UserModel.currentLevel = 1;
 			BattleGame g = FieldTests.Field();
+			Assert.Null(GameObject.Find("Tut1_2(Clone)"));
 			GameObject.Find("Tut1(Clone)").GetComponent<TutorialScript>().showTroop();
 			Engine.Step();
 			Assert.True(g.panelTroop.activeSelf);
