@@ -22,10 +22,10 @@ public class SpellRage : Spell {
 	public override void setLevel (int level) {
 		base.setLevel (level);
 		// At level 1 nothing changes; e.g. with percentAtk 20, scaleLv 0.1 and level 3 it becomes
-		// 20 + 20*2*0.1 = 24. The value grows each time this is called.
-		this.percentAtk += percentAtk * (level - 1) * UserModel.scaleLv;
-		this.percentSpeed += percentSpeed * (level - 1) * UserModel.scaleLv;
-		this.percentSpeedAtk += percentSpeedAtk * (level - 1) * UserModel.scaleLv;
+		// 20 + 20*2*0.1 = 24, scaled from the base values each time this is called.
+		this.percentAtk = lstPoint["percentAtk"] + lstPoint["percentAtk"] * (level - 1) * UserModel.scaleLv;
+		this.percentSpeed = lstPoint["percentSpeed"] + lstPoint["percentSpeed"] * (level - 1) * UserModel.scaleLv;
+		this.percentSpeedAtk = lstPoint["percentSpeedAtk"] + lstPoint["percentSpeedAtk"] * (level - 1) * UserModel.scaleLv;
 	}
 	
 	public override void hit () {

@@ -254,6 +254,11 @@ namespace Game.Tests
 			Soldier s = (Soldier)g.initPlayer(true, 2, new Vector3(-3, -3), 3);
 			Assert.Equal(140, s.maxHp);
 			Assert.Equal(14, s.damage);
+			SpellRage rage = (SpellRage)Cast(g, 21, 6, 6);
+			float atk = rage.percentAtk;
+			rage.setLevel(3);
+			rage.setLevel(3);
+			Assert.Equal(atk * 1.4f, rage.percentAtk, 3);
 			s.addEffect(new EffectFreeze { timeFreeze = 1 });
 			Vector3 at = s.transform.position;
 			Engine.Step(40);
