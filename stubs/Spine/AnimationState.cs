@@ -1,5 +1,5 @@
 // Stand-in for the Spine runtime's AnimationState, written from the game's callers: each track plays a named
-// animation for its duration (1 s unless set), raises Complete at its end, loops if asked and else holds.
+// animation for 1 s, raises Complete at its end, loops if asked and else holds.
 // It poses nothing. Not the Spine runtime.
 using System.Collections.Generic;
 
@@ -13,21 +13,15 @@ namespace Spine {
 		internal class Track {
 			internal string name;
 			internal bool loop, done;
-			internal float time, duration;
+			internal float time;
 			internal int loops;
 		}
 
-		readonly Dictionary<string, float> durations;
 		readonly List<Track> tracks = new List<Track>();
 
-		/// <summary>durations: seconds per animation name; others last 1 s.</summary>
-		public AnimationState (Dictionary<string, float> durations) { this.durations = durations; }
-
 		public void SetAnimation (int trackIndex, string animationName, bool loop) {
-			float duration;
-			if (!durations.TryGetValue(animationName, out duration)) duration = 1;
 			while (tracks.Count <= trackIndex) tracks.Add(null);
-			tracks[trackIndex] = new Track { name = animationName, loop = loop, duration = duration };
+			tracks[trackIndex] = new Track { name = animationName, loop = loop };
 		}
 
 		public void ClearTrack (int trackIndex) {
@@ -42,8 +36,8 @@ namespace Spine {
 				Track t = tracks[i];
 				if (t == null || t.done) continue;
 				t.time += delta;
-				if (t.time < t.duration) continue;
-				if (t.loop) t.time -= t.duration; else t.done = true;
+				if (t.time < 1) continue;
+				if (t.loop) t.time -= 1; else t.done = true;
 				t.loops++;
 				if (Complete != null) Complete(this, i, t.loops);
 			}

@@ -16,22 +16,22 @@ namespace Spine {
 
 	public class BoneData {
 		public string name;
-		public float x, y, scaleX = 1, scaleY = 1, shearX, shearY;
+		public float scaleX = 1, scaleY = 1, shearX, shearY;
 		public BoneData (string name) { this.name = name; }
 	}
 
 	public class Bone {
 		public readonly BoneData data;
-		public float x, y, scaleX, scaleY, shearX, shearY;
+		public float scaleX, scaleY, shearX, shearY;
 		public Bone (BoneData data) { this.data = data; SetToSetupPose(); }
 
 		public void SetToSetupPose () {
-			x = data.x; y = data.y; scaleX = data.scaleX; scaleY = data.scaleY; shearX = data.shearX; shearY = data.shearY;
+			scaleX = data.scaleX; scaleY = data.scaleY; shearX = data.shearX; shearY = data.shearY;
 		}
 	}
 
 	public class PathConstraint {
-		public float position, spacing;
+		public float spacing;
 	}
 
 	/// <summary>An event key fired by an animation; the stand-in's animations have none.</summary>

@@ -1,7 +1,6 @@
 // Stand-in for the Spine runtime's engine component SkeletonAnimation (Spine.Unity), written from the game's
 // callers: each frame it advances its AnimationState by Time.deltaTime times timeScale. It draws nothing.
 // Not the Spine runtime.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Spine.Unity {
@@ -9,8 +8,6 @@ namespace Spine.Unity {
 		public string initialSkinName;
 		public bool loop;
 		public float timeScale = 1;
-		/// <summary>Seconds per animation name (the skeleton data's animations); others last 1 s.</summary>
-		public Dictionary<string, float> durations = new Dictionary<string, float>();
 		[SerializeField] string _animationName;
 		Skeleton _skeleton;
 		AnimationState _state;
@@ -25,7 +22,7 @@ namespace Spine.Unity {
 			}
 		}
 		public Skeleton Skeleton { get { return skeleton; } }
-		public AnimationState state { get { if (_state == null) _state = new AnimationState(durations); return _state; } }
+		public AnimationState state { get { if (_state == null) _state = new AnimationState(); return _state; } }
 
 		/// <summary>The animation on track 0; setting the one playing does nothing, else it plays with loop.</summary>
 		public string AnimationName {

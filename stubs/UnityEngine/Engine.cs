@@ -27,13 +27,14 @@ namespace UnityEngine
 			internal object wait;
 			internal float resumeAt;
 			internal bool done;
+			internal int frame;
 		}
 
 		internal class Invocation
 		{
 			internal string method;
-			internal float time, repeat;
-			internal Invocation(string method, float time, float repeat) { this.method = method; this.time = time; this.repeat = repeat; }
+			internal float time;
+			internal Invocation(string method, float time) { this.method = method; this.time = time; }
 		}
 
 		/// <summary>An asset root: not in the scene, so nothing on it wakes until it is instantiated.</summary>
@@ -73,7 +74,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in list) if (!mb.destroyed) runInvokes(mb);
 			foreach (MonoBehaviour mb in list)
 				if (!mb.destroyed && mb.gameObject.activeInHierarchy)
-					foreach (Routine r in mb.routines.ToArray()) advance(r);
+					foreach (Routine r in mb.routines.ToArray()) if (r.frame != Time.frameCount) advance(r);
 			foreach (MonoBehaviour mb in list) if (mb.started && live(mb)) send(mb, "LateUpdate");
 			foreach (KeyValuePair<Object, float> d in pendingDestroy.ToArray())
 				if (d.Value <= Time.time) { pendingDestroy.Remove(d); destroyNow(d.Key); }
@@ -173,7 +174,8 @@ namespace UnityEngine
 
 		internal static Coroutine startRoutine(MonoBehaviour mb, IEnumerator e)
 		{
-			Routine r = new Routine { owner = mb };
+			// It runs to its first yield now and resumes from the next frame on.
+			Routine r = new Routine { owner = mb, frame = Time.frameCount };
 			r.stack.Push(e);
 			mb.routines.Add(r);
 			advance(r);
@@ -194,7 +196,7 @@ namespace UnityEngine
 				if (r.done) break;
 				if (!more) { r.stack.Pop(); continue; }
 				object cur = top.Current;
-				if (cur is IEnumerator nested && !(cur is CustomYieldInstruction)) { r.stack.Push(nested); continue; }
+				if (cur is IEnumerator nested) { r.stack.Push(nested); continue; }
 				if (cur is WaitForSeconds w) r.resumeAt = Time.time + w.seconds;
 				r.wait = cur;
 				return;
@@ -218,7 +220,7 @@ namespace UnityEngine
 			foreach (Invocation inv in mb.invokes.ToArray())
 			{
 				if (inv.time > Time.time || !mb.invokes.Contains(inv)) continue;
-				if (inv.repeat > 0) inv.time += inv.repeat; else mb.invokes.Remove(inv);
+				mb.invokes.Remove(inv);
 				MethodInfo m = findMethod(mb.GetType(), inv.method);
 				if (m == null) { Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + inv.method + " couldn't be called."); continue; }
 				try { m.Invoke(mb, null); }
@@ -269,19 +271,13 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class WaitForEndOfFrame : YieldInstruction { }
-
-	public abstract class CustomYieldInstruction : IEnumerator
+	public abstract class CustomYieldInstruction
 	{
 		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
 	}
 
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1 : 0; } }
 	}
 }

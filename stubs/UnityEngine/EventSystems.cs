@@ -2,10 +2,7 @@
 // as the engine's event system would on a press, drag and release. Not the engine.
 namespace UnityEngine.EventSystems
 {
-	public class PointerEventData
-	{
-		public Vector2 position;
-	}
+	public class PointerEventData { }
 
 	public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
 	public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }

@@ -8,16 +8,11 @@ using System.Reflection;
 namespace UnityEngine
 {
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 
 	public class Object
 	{
 		public string name;
 		internal bool destroyed;
-		public HideFlags hideFlags;
 
 		public static bool operator ==(Object a, Object b)
 		{
@@ -27,21 +22,16 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return o != null; }
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
-		public static Object Instantiate(Object original) { return Clone.Copy(original, null, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone.Copy(original, null, position, rotation); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone.Copy(original, parent, null, null); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone.Copy(original, null, null, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone.Copy(original, parent, null, null); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone.Copy(original, null, position, rotation); }
+		public static Object Instantiate(Object original) { return Clone.Copy(original, null); }
+		public static Object Instantiate(Object original, Transform parent) { return Clone.Copy(original, parent); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Clone.Copy(original, null); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0); }
 		public static void Destroy(Object obj, float t) { if (obj != null) Engine.destroyAfter(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (obj != null) Engine.destroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj is Component c ? c.gameObject : obj as GameObject;
@@ -64,22 +54,16 @@ namespace UnityEngine
 		}
 	}
 
-	public enum HideFlags { None = 0, HideAndDontSave = 61 }
-
 	public class Component : Object
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return gameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-		public bool CompareTag(string t) { return gameObject.tag == t; }
 	}
 
 	public class Behaviour : Component
@@ -105,19 +89,9 @@ namespace UnityEngine
 		internal List<Engine.Invocation> invokes = new List<Engine.Invocation>();
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.startRoutine(this, routine); }
-		public Coroutine StartCoroutine(string methodName)
-		{
-			return StartCoroutine((IEnumerator)Engine.findMethod(GetType(), methodName).Invoke(this, null));
-		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.routine.done = true; }
-		public void StopCoroutine(IEnumerator routine) { foreach (Engine.Routine r in routines) if (r.stack.Contains(routine)) r.done = true; }
 		public void StopAllCoroutines() { foreach (Engine.Routine r in routines) r.done = true; }
-		public void Invoke(string methodName, float time) { invokes.Add(new Engine.Invocation(methodName, Time.time + time, -1)); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { invokes.Add(new Engine.Invocation(methodName, Time.time + time, repeatRate)); }
+		public void Invoke(string methodName, float time) { invokes.Add(new Engine.Invocation(methodName, Time.time + time)); }
 		public void CancelInvoke() { invokes.Clear(); }
-		public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -135,7 +109,6 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -165,7 +138,6 @@ namespace UnityEngine
 		{
 			get { return _active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		internal bool inScene { get { return !transform.root.gameObject.isAsset && !destroyed; } }
 
 		public void SetActive(bool value)
@@ -219,7 +191,6 @@ namespace UnityEngine
 			}
 			return default(T);
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public static GameObject Find(string path)
 		{
@@ -238,17 +209,10 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			foreach (GameObject go in Engine.sceneObjects()) if (go.activeInHierarchy && go.tag == tag) return go;
 			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> l = new List<GameObject>();
-			foreach (GameObject go in Engine.sceneObjects()) if (go.activeInHierarchy && go.tag == tag) l.Add(go);
-			return l.ToArray();
 		}
 	}
 
@@ -293,15 +257,10 @@ namespace UnityEngine
 			get { return _parent == null ? localRotation : _parent.rotation * localRotation; }
 			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale
 		{
 			get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
 		}
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -310,11 +269,8 @@ namespace UnityEngine
 			Vector3 s = lossyScale;
 			return new Vector3(div(local.x, s.x), div(local.y, s.y), div(local.z, s.z));
 		}
-		public void Translate(Vector3 v) { position += v; }
-		public void Translate(float x, float y, float z) { position += new Vector3(x, y, z); }
 		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void LookAt(Vector3 target) { }
 
 		public Transform GetChild(int index) { return children[index]; }
 		public Transform Find(string path)
@@ -330,12 +286,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string path) { return Find(path); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
-		public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
-		public void SetSiblingIndex(int i) { if (_parent == null) return; _parent.children.Remove(this); _parent.children.Insert(Math.Min(i, _parent.children.Count), this); }
-		public void SetAsLastSibling() { if (_parent != null) SetSiblingIndex(_parent.children.Count); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 
@@ -347,14 +297,12 @@ namespace UnityEngine
 		public Vector2 anchorMin, anchorMax, pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 offsetMin, offsetMax;
 		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
-		public void SetSizeWithCurrentAnchors(Axis axis, float size) { if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size; }
-		public enum Axis { Horizontal, Vertical }
 	}
 
 	/// <summary>Copies a hierarchy with its components' serialized fields; references inside the copy point at the copy.</summary>
 	static class Clone
 	{
-		internal static Object Copy(Object original, Transform parent, Vector3? position, Quaternion? rotation)
+		internal static Object Copy(Object original, Transform parent)
 		{
 			GameObject src = original is Component oc ? oc.gameObject : (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -363,10 +311,8 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component c && !(c is Transform)) copyFields(c, (Component)pair.Value, map);
 			copy.name = copy.transform.name = src.name + "(Clone)";
-			if (position.HasValue) copy.transform.position = position.Value;
-			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
 			copy.isAsset = false;
-			if (parent != null) copy.transform.SetParent(parent, position.HasValue);
+			if (parent != null) copy.transform.SetParent(parent, false);
 			Engine.activationChanged(copy, copy.activeInHierarchy);
 			return map[original];
 		}

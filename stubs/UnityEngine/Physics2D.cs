@@ -28,7 +28,6 @@ namespace UnityEngine
 			while (paths.Count <= index) paths.Add(new Vector2[0]);
 			paths[index] = points;
 		}
-		public Vector2[] GetPath(int index) { return paths[index]; }
 	}
 
 	public class BoxCollider2D : Collider2D

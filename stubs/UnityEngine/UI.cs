@@ -10,8 +10,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
 		/// <summary>A copy for an instantiated object: a call on an object inside the copy goes to its copy.</summary>
 		internal UnityEvent copy(Dictionary<Object, Object> map)
@@ -24,17 +22,7 @@ namespace UnityEngine.Events
 		}
 	}
 
-	public class UnityEvent<T0>
-	{
-		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
-		public void Invoke(T0 arg) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
-	}
-
 	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
 }
 
 namespace UnityEngine.UI
@@ -48,22 +36,15 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Image : Graphic
 	{
 		public Sprite sprite;
 		public float fillAmount = 1;
-		public void SetNativeSize() { }
 	}
 
-	public class Selectable : Behaviour
-	{
-		public bool interactable = true;
-	}
-
-	public class Button : Selectable
+	public class Button : Behaviour
 	{
 		public class ButtonClickedEvent : UnityEvent { }
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();

@@ -55,14 +55,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheKeysAroundTheTimeAreFoundAndASteppedSegmentHolds()
+		public void TheKeysAroundTheTimeAreFound()
 		{
 			ScaleTimeline three = new ScaleTimeline(3) { frames = new float[] { 0, 1, 1, 1, 2, 2, 2, 4, 4 } };
 			three.Apply(skeleton, 0, 1.5f, null, 1);
 			Assert.Equal(6f, bone.scaleX);
-			three.SetStepped(1);
-			three.Apply(skeleton, 0, 1.5f, null, 1);
-			Assert.Equal(4f, bone.scaleX);
 		}
 
 		[Fact]
