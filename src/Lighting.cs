@@ -23,9 +23,8 @@ public class Lighting : MonoBehaviour {
 		end.transform.position = to;
 		float lenght = Vector3.Distance (Vector3.zero, end.transform.localPosition);
 		mid.transform.localRotation = Util.getRotation(mid.transform, Vector3.zero, end.transform.localPosition);
-		// Multiplies the current x scale, so each call grows the segment further on top of
-		// whatever scale it already had.
-		mid.transform.localScale = new Vector3 (mid.transform.localScale.x * lenght, 1);
+		// The segment is scaled to the distance, whatever scale it had before.
+		mid.transform.localScale = new Vector3 (lenght, 1);
 		timeHidden = time;
 		tHidden = 0;
 	}	

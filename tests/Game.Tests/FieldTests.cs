@@ -120,12 +120,16 @@ namespace Game.Tests
 
 			TowerPrison prison = (TowerPrison)g.initPlayer(false, 105, new Vector3(8, -4), 2);
 			Assert.Equal("Lvl2", prison.lstPrison[0].skeleton.skinName);
-			Put<TowerLighting>(g, false, 104, 3, 3.5f);
+			TowerLighting lighting = Put<TowerLighting>(g, false, 104, 3, 3.5f);
 			List<Soldier> chain = new List<Soldier>();
 			for (int i = 0; i < 4; i++) chain.Add(Put<Soldier>(g, true, 2, 3 - i * 1.5f, 2.5f));
 			foreach (Soldier s in chain) s.run = false;
 			Engine.Step(30);
 			Assert.Equal(new float[] { 90, 90, 90, 100 }, chain.ConvertAll(s => s.health).ToArray());
+			Engine.Step(60);
+			Lighting light = lighting.laser[0];
+			Assert.True(chain[0].health < 90);
+			Assert.Equal(light.end.transform.localPosition.magnitude, light.mid.transform.localScale.x, 3);
 			Assert.Empty(Engine.Errors);
 		}
 
