@@ -41,6 +41,7 @@ namespace Game.Tests
 			Assert.False(e.collide(0, 0, 2, 0.5f, 2, 0.9f, 2, 0.5f));
 			Assert.True(e.collide(0, 0, 2, 0.5f, 2, 0.6f, 2, 0.5f));
 			Assert.True(e.collide(0, 0, 3, 3, 0.5f, 0, 0.1f, 0.1f));
+			Assert.True(e.collide(0, 0, 0.1f, 0.1f, 0.5f, 0, 3, 3));
 		}
 	}
 }
