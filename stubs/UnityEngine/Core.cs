@@ -131,7 +131,9 @@ namespace UnityEngine
 		public static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		public static bool GetMouseButtonDown(int button) { return mouseButtonsDown.Contains(button); }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		internal static void reset() { mousePosition = Vector3.zero; mouseButtonsDown.Clear(); keysDown.Clear(); }
+		internal static void reset() { mousePosition = Vector3.zero; frameEnded(); }
+		/// <summary>A press counts for the frame it happened in.</summary>
+		internal static void frameEnded() { mouseButtonsDown.Clear(); keysDown.Clear(); }
 	}
 
 	public static class Screen

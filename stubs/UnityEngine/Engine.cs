@@ -78,6 +78,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in list) if (mb.started && live(mb)) send(mb, "LateUpdate");
 			foreach (KeyValuePair<Object, float> d in pendingDestroy.ToArray())
 				if (d.Value <= Time.time) { pendingDestroy.Remove(d); destroyNow(d.Key); }
+			Input.frameEnded();
 		}
 
 		static bool live(MonoBehaviour mb) { return !mb.destroyed && mb.isActiveAndEnabled && mb.gameObject.inScene; }

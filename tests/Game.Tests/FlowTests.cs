@@ -220,6 +220,10 @@ namespace Game.Tests
 			Engine.Step();
 			Assert.NotNull(GameObject.Find("Tut1_3(Clone)"));
 			Assert.Null(GameObject.Find("TutorialHand(Clone)"));
+			step.touchDestroy = true;
+			Input.mouseButtonsDown.Add(0);
+			Engine.Step();
+			Assert.Null(GameObject.Find("Tut1_3(Clone)"));
 			FieldTests.Field();
 			Assert.Null(GameObject.Find("Tut1(Clone)"));
 			Assert.Empty(Engine.Errors);
