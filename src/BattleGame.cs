@@ -55,7 +55,6 @@ public class BattleGame : ADownload {
 
 	void Start(){
 		UserModel.loadData();
-		UserModel.useStamina();
 		foreach (ObjectBlock block in map.GetComponentsInChildren<ObjectBlock>()) {
 			block.createColider();
 		}

@@ -37,6 +37,7 @@ public class LevelItem : ADownload {
 		if (UserModel.getLevel (level - 1) == 1 || level == 1) {
 			// Needs stamina above zero, otherwise the stamina purchase is offered.
 			if(UserModel.stamina > 0){
+				UserModel.useStamina();
 				UserModel.currentLevel = level;
 				LoadScene("TestScene");
 			}else{

@@ -111,7 +111,6 @@ namespace Game.Tests
 		{
 			UserModel.currentLevel = 10;
 			BattleGame g = Start(2);
-			Assert.Equal(UserModel.MAX_STAMINA - 1, UserModel.stamina);
 			g.selectUnit(0);
 			g.requestUnit(-6, 0);
 			g.lstUnit2[0].hit(1000);
@@ -128,7 +127,6 @@ namespace Game.Tests
 			g.popupEndGame.reset();
 			Engine.Step();
 			g = Object.FindObjectOfType<BattleGame>();
-			Assert.Equal(UserModel.MAX_STAMINA - 2, UserModel.stamina);
 			UserModel.lstUnit.Clear();
 			g.isStart = true;
 			g.timeGame = 70;

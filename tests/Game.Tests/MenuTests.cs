@@ -70,6 +70,7 @@ namespace Game.Tests
 			Engine.Step();
 			Assert.Equal("TestScene", Application.loadedLevelName);
 			Assert.Equal(2, UserModel.currentLevel);
+			Assert.Equal(0, PlayerPrefs.GetInt("Stamina"));
 		}
 
 		[Fact]
