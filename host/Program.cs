@@ -49,6 +49,14 @@ namespace Host
 			else Debug.Log("Host: scene " + name + " can't be built yet");
 		}
 
+		/// <summary>A UI child (with a RectTransform) under parent.</summary>
+		public static GameObject UI(GameObject parent, string name)
+		{
+			GameObject go = new GameObject(name, typeof(RectTransform));
+			go.transform.SetParent(parent.transform, false);
+			return go;
+		}
+
 		/// <summary>A child object under parent, as a scene file nests them.</summary>
 		public static GameObject Child(GameObject parent, string name)
 		{

@@ -9,23 +9,16 @@ namespace Host
 	{
 		static readonly decimal[] prices = { 0.99m, 4.99m, 9.99m, 19.99m };
 
-		static GameObject ui(GameObject parent, string name)
-		{
-			GameObject go = new GameObject(name, typeof(RectTransform));
-			go.transform.SetParent(parent.transform, false);
-			return go;
-		}
-
 		public static void Register()
 		{
 			GameObject shop = Engine.UIPrefab("PopupShop");
 			GameObject[] rows = new GameObject[prices.Length];
 			for (int i = 0; i < rows.Length; i++)
 			{
-				rows[i] = ui(shop, "Pack" + i);
-				foreach (string label in new[] { "Title", "Price", "Diamon" }) ui(rows[i], label).AddComponent<Text>();
+				rows[i] = Scenes.UI(shop, "Pack" + i);
+				foreach (string label in new[] { "Title", "Price", "Diamon" }) Scenes.UI(rows[i], label).AddComponent<Text>();
 			}
-			ui(shop, "Diamon").AddComponent<Text>();
+			Scenes.UI(shop, "Diamon").AddComponent<Text>();
 			PopupShop popup = shop.AddComponent<PopupShop>();
 			popup.labelDiamon = shop.transform.Find("Diamon").GetComponent<Text>();
 			popup.lstProduct = new DiamonProduct[rows.Length];
@@ -39,9 +32,9 @@ namespace Host
 			Resources.Register("Prefabs/Panel/PopupShop", shop);
 
 			GameObject cell = Engine.UIPrefab("CellFreeGift");
-			ui(cell, "Icon").AddComponent<Image>();
-			foreach (string label in new[] { "Name", "Time" }) ui(cell, label).AddComponent<Text>();
-			ui(ui(cell, "Button"), "Text").AddComponent<Text>();
+			Scenes.UI(cell, "Icon").AddComponent<Image>();
+			foreach (string label in new[] { "Name", "Time" }) Scenes.UI(cell, label).AddComponent<Text>();
+			Scenes.UI(Scenes.UI(cell, "Button"), "Text").AddComponent<Text>();
 			CellFreeGift c = cell.AddComponent<CellFreeGift>();
 			Text[] texts = cell.GetComponentsInChildren<Text>();
 			c.txtName = texts[0]; c.txtTime = texts[1]; c.txtBtn = texts[2];
@@ -50,7 +43,7 @@ namespace Host
 			Resources.Register("Prefabs/Panel/CellFreeGift", cell);
 
 			GameObject panel = Engine.UIPrefab("PanelFreeGift");
-			GameObject content = ui(ui(ui(panel, "Scroll"), "Viewport"), "Content");
+			GameObject content = Scenes.UI(Scenes.UI(Scenes.UI(panel, "Scroll"), "Viewport"), "Content");
 			ScrollRect scroll = panel.transform.Find("Scroll").gameObject.AddComponent<ScrollRect>();
 			scroll.viewport = (RectTransform)content.transform.parent;
 			scroll.content = (RectTransform)content.transform;

@@ -16,7 +16,7 @@ namespace Host
 			GameObject cam = new GameObject("Main Camera");
 			cam.tag = "MainCamera";
 			cam.AddComponent<Camera>();
-			UI(new GameObject("CanvasPopup", typeof(RectTransform)), "Panel");
+			Scenes.UI(new GameObject("CanvasPopup", typeof(RectTransform)), "Panel");
 
 			GameObject game = new GameObject("Game");
 			game.SetActive(false);
@@ -36,73 +36,66 @@ namespace Host
 			GameObject canvas = new GameObject("Canvas", typeof(RectTransform));
 			canvas.transform.SetParent(game.transform);
 			b.lstItem = new UnitItem[UserModel.MAX_UNIT + 1];
-			GameObject bar = UI(canvas, "Bar");
+			GameObject bar = Scenes.UI(canvas, "Bar");
 			for (int i = 0; i < b.lstItem.Length; i++)
 			{
-				GameObject slot = UI(bar, "Slot" + i);
+				GameObject slot = Scenes.UI(bar, "Slot" + i);
 				UnitItem item = b.lstItem[i] = slot.AddComponent<UnitItem>();
-				item.icon = UI(slot, "Icon").AddComponent<Image>();
-				item.imgCountDown = UI(slot, "CountDown").AddComponent<Image>();
-				item.objPoint = UI(slot, "Point");
-				item.labelCount = UI(item.objPoint, "Label").AddComponent<Text>();
+				item.icon = Scenes.UI(slot, "Icon").AddComponent<Image>();
+				item.imgCountDown = Scenes.UI(slot, "CountDown").AddComponent<Image>();
+				item.objPoint = Scenes.UI(slot, "Point");
+				item.labelCount = Scenes.UI(item.objPoint, "Label").AddComponent<Text>();
 			}
-			b.panelChose = UI(canvas, "PanelChose");
-			b.panelTroop = UI(b.panelChose, "Troop");
-			b.contentUnit = UI(b.panelTroop, "Content").transform;
+			b.panelChose = Scenes.UI(canvas, "PanelChose");
+			b.panelTroop = Scenes.UI(b.panelChose, "Troop");
+			b.contentUnit = Scenes.UI(b.panelTroop, "Content").transform;
 			LevelSceneBuilder.Popup(b.panelTroop);
 			b.panelTroop.SetActive(false);
-			GameObject point = UI(canvas, "Point");
+			GameObject point = Scenes.UI(canvas, "Point");
 			point.AddComponent<Animator>();
-			b.txtPoint = UI(point, "Text").AddComponent<Text>();
-			b.txtTime = UI(canvas, "Time").AddComponent<Text>();
-			UI(canvas, "Area").AddComponent<AreaDrag>();
-			GameObject desc = UI(canvas, "UnitDesc");
+			b.txtPoint = Scenes.UI(point, "Text").AddComponent<Text>();
+			b.txtTime = Scenes.UI(canvas, "Time").AddComponent<Text>();
+			Scenes.UI(canvas, "Area").AddComponent<AreaDrag>();
+			GameObject desc = Scenes.UI(canvas, "UnitDesc");
 			b.unitDesc = desc.AddComponent<UnitDesc>();
-			b.unitDesc.labelName = UI(desc, "Name").AddComponent<Text>();
-			b.unitDesc.labelLevel = UI(desc, "Level").AddComponent<Text>();
-			b.unitDesc.labelHealth = UI(desc, "Health").AddComponent<Text>();
-			b.unitDesc.labelDamage = UI(desc, "Damage").AddComponent<Text>();
+			b.unitDesc.labelName = Scenes.UI(desc, "Name").AddComponent<Text>();
+			b.unitDesc.labelLevel = Scenes.UI(desc, "Level").AddComponent<Text>();
+			b.unitDesc.labelHealth = Scenes.UI(desc, "Health").AddComponent<Text>();
+			b.unitDesc.labelDamage = Scenes.UI(desc, "Damage").AddComponent<Text>();
 			desc.SetActive(false);
 
-			GameObject timeUp = UI(canvas, "PanelTimeUp");
+			GameObject timeUp = Scenes.UI(canvas, "PanelTimeUp");
 			b.panelTimeUp = timeUp.AddComponent<PanelTimeUp>();
 			b.panelTimeUp.ani = timeUp.AddComponent<Animator>();
-			b.panelTimeUp.labelPrice = UI(timeUp, "Price").AddComponent<Text>();
+			b.panelTimeUp.labelPrice = Scenes.UI(timeUp, "Price").AddComponent<Text>();
 			timeUp.SetActive(false);
-			GameObject buyPoint = UI(canvas, "PopupBuyPoint");
+			GameObject buyPoint = Scenes.UI(canvas, "PopupBuyPoint");
 			b.popupBuyPoint = buyPoint.AddComponent<PopupBuyPoint>();
-			b.popupBuyPoint.labelPrice = UI(buyPoint, "Price").AddComponent<Text>();
+			b.popupBuyPoint.labelPrice = Scenes.UI(buyPoint, "Price").AddComponent<Text>();
 			buyPoint.SetActive(false);
-			GameObject buySlot = UI(canvas, "PopupBuyslot");
+			GameObject buySlot = Scenes.UI(canvas, "PopupBuyslot");
 			b.popupBuySlot = buySlot.AddComponent<PopupBuyslot>();
-			b.popupBuySlot.labelPrice = UI(buySlot, "Price").AddComponent<Text>();
+			b.popupBuySlot.labelPrice = Scenes.UI(buySlot, "Price").AddComponent<Text>();
 			buySlot.SetActive(false);
 
-			GameObject end = UI(canvas, "PopupEndGame");
+			GameObject end = Scenes.UI(canvas, "PopupEndGame");
 			PopupEndGame p = b.popupEndGame = end.AddComponent<PopupEndGame>();
-			p.objWin = UI(end, "Win");
-			p.objLose = UI(end, "Lose");
-			p.contentUse = UI(p.objWin, "Used");
-			p.goBonus = UI(p.objWin, "Bonus");
-			p.labelBonus = UI(p.goBonus, "Label").AddComponent<Text>();
+			p.objWin = Scenes.UI(end, "Win");
+			p.objLose = Scenes.UI(end, "Lose");
+			p.contentUse = Scenes.UI(p.objWin, "Used");
+			p.goBonus = Scenes.UI(p.objWin, "Bonus");
+			p.labelBonus = Scenes.UI(p.goBonus, "Label").AddComponent<Text>();
 			p.bgBonus = p.goBonus.AddComponent<Image>();
-			p.goBtnAccept = UI(end, "BtnAccept");
+			p.goBtnAccept = Scenes.UI(end, "BtnAccept");
 			p.aniGold = p.goBonus.AddComponent<Animator>();
 			p.star = new Image[3];
 			for (int i = 0; i < 3; i++)
 			{
-				p.star[i] = UI(p.objWin, "Star" + i).AddComponent<Image>();
+				p.star[i] = Scenes.UI(p.objWin, "Star" + i).AddComponent<Image>();
 				p.star[i].color = Color.black;
 			}
 			end.SetActive(false);
 			game.SetActive(true);
-		}
-
-		static GameObject UI(GameObject parent, string name)
-		{
-			GameObject go = new GameObject(name, typeof(RectTransform));
-			go.transform.SetParent(parent.transform, false);
-			return go;
 		}
 
 		static void Place(Transform map, int id, Vector3 pos)
@@ -116,7 +109,7 @@ namespace Host
 			mana.AddComponent<ManaFly>().rectTransform = (RectTransform)mana.transform;
 			Resources.Register("Prefabs/BattleScene/ManaFly", mana);
 			GameObject use = Engine.UIPrefab("UnitUse");
-			UI(use, "Count").AddComponent<Text>();
+			Scenes.UI(use, "Count").AddComponent<Text>();
 			use.AddComponent<Image>();
 			Resources.Register("Prefabs/BattleScene/UnitUse", use);
 			GameObject reset = Engine.UIPrefab("PopupResetGame");
@@ -125,7 +118,7 @@ namespace Host
 			foreach (string name in new[] { "Tut1", "Tut1_1", "Tut1_2", "Tut1_3", "Tut2", "Tut3", "Tut4", "Tut5", "Tut5_1", "TutorialHand", "TutorialHand1", "TutorialHand2" })
 			{
 				GameObject tut = Engine.UIPrefab(name);
-				UI(tut, "ToolTip").AddComponent<ToolTipChild>();
+				Scenes.UI(tut, "ToolTip").AddComponent<ToolTipChild>();
 				tut.AddComponent<Animator>();
 				tut.AddComponent<TutorialScript>();
 				Resources.Register("Prefabs/Tutorial/" + name, tut);
