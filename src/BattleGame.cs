@@ -187,8 +187,8 @@ public class BattleGame : ADownload {
 
 	/// <summary>Whether an attacker of that target kind may hit a unit of that type.</summary>
 	public bool checkTarget(Unit.TargetUnit target, Unit.TypeUnit type){
-		bool building = type == Unit.TypeUnit.Building || type == Unit.TypeUnit.Resource;
-		bool troop = type == Unit.TypeUnit.Ground || type == Unit.TypeUnit.Air;
+		bool building = isBuilding(type);
+		bool troop = isTroop(type);
 		switch (target) {
 		case Unit.TargetUnit.Ground:
 			return type == Unit.TypeUnit.Ground || building;
@@ -203,6 +203,14 @@ public class BattleGame : ADownload {
 		}
 	}
 
+	static bool isBuilding(Unit.TypeUnit type){
+		return type == Unit.TypeUnit.Building || type == Unit.TypeUnit.Resource;
+	}
+
+	static bool isTroop(Unit.TypeUnit type){
+		return type == Unit.TypeUnit.Ground || type == Unit.TypeUnit.Air;
+	}
+
 	/// <summary>A live unit that is not hidden.</summary>
 	public bool canAtk(Unit unit){
 		return unit.health > 0 && !unit.invisible;
@@ -210,7 +218,7 @@ public class BattleGame : ADownload {
 
 	public bool hasEnemy(bool team1){
 		foreach (Unit unit in team1 ? lstUnit1 : lstUnit2) {
-			if (unit.health > 0 && (unit.unitType == Unit.TypeUnit.Ground || unit.unitType == Unit.TypeUnit.Air)) {
+			if (unit.health > 0 && isTroop(unit.unitType)) {
 				return true;
 			}
 		}
@@ -219,7 +227,7 @@ public class BattleGame : ADownload {
 
 	bool hasBuilding(){
 		foreach (Unit unit in lstUnit2) {
-			if (unit.unitType == Unit.TypeUnit.Building || unit.unitType == Unit.TypeUnit.Resource) {
+			if (isBuilding(unit.unitType)) {
 				return true;
 			}
 		}
@@ -228,25 +236,20 @@ public class BattleGame : ADownload {
 
 	/// <summary>The nearest unit of that team the given unit may attack (but ignore).</summary>
 	public Unit getUnitNearest(bool team1, Unit unit, Unit ignore){
-		Unit result = null;
-		float min = float.MaxValue;
-		foreach (Unit u in team1 ? lstUnit1 : lstUnit2) {
-			float d = Vector3.Distance(u.transform.position, unit.transform.position);
-			if (u != ignore && canAtk(u) && checkTarget(unit.unitTarget, u.unitType) && d < min) {
-				min = d;
-				result = u;
-			}
-		}
-		return result;
+		return nearest(team1, unit, u => u != ignore && canAtk(u) && checkTarget(unit.unitTarget, u.unitType));
 	}
 
 	/// <summary>The nearest hurt live unit of that team (the healer's own) that the healer may reach.</summary>
 	public Unit getUnitNearestHealer(bool team1, Unit unit, Unit ignore){
+		return nearest(team1, unit, u => u != ignore && u.health > 0 && u.health < u.maxHp && checkTarget(unit.unitTarget, u.unitType));
+	}
+
+	Unit nearest(bool team1, Unit unit, System.Predicate<Unit> ok){
 		Unit result = null;
 		float min = float.MaxValue;
 		foreach (Unit u in team1 ? lstUnit1 : lstUnit2) {
 			float d = Vector3.Distance(u.transform.position, unit.transform.position);
-			if (u != ignore && u.health > 0 && u.health < u.maxHp && checkTarget(unit.unitTarget, u.unitType) && d < min) {
+			if (d < min && ok(u)) {
 				min = d;
 				result = u;
 			}

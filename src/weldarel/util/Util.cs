@@ -32,7 +32,7 @@ namespace weldarel.util {
 		/// Instantiates the prefab at path under parent, keeping its local placement.
 		/// </summary>
 		public static GameObject createPrefab(string path, Transform parent){
-			Object prefab = Resources.Load (path);
+			Object prefab = createPrefab (path);
 			if (prefab == null) {
 				Debug.LogError ("Missing prefab " + path);
 				return null;
