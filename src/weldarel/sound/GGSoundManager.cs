@@ -10,6 +10,17 @@ public class GGSoundManager {
 	static GGSoundManager instance;
 	public int isSFXOn = 1;
 	public int isMusicOn = 1;
+	GGSoundManagerEditor editor;
+
+	/// <summary>
+	/// The players' object, looked up once and again only after it is gone.
+	/// </summary>
+	GGSoundManagerEditor getEditor () {
+		if (editor == null) {
+			editor = Object.FindObjectOfType<GGSoundManagerEditor> ();
+		}
+		return editor;
+	}
 
 	public static GGSoundManager getInstance () {
 		if (instance == null) {
@@ -19,15 +30,13 @@ public class GGSoundManager {
 	}
 
 	public void playSFX (string clipname) {
-		GGSoundManagerEditor editor = Object.FindObjectOfType<GGSoundManagerEditor> ();
-		if (editor != null) {
+		if (getEditor () != null) {
 			editor.playSFX (clipname);
 		}
 	}
 
 	public void resumeMusic () {
-		GGSoundManagerEditor editor = Object.FindObjectOfType<GGSoundManagerEditor> ();
-		if (editor != null && isMusicOn == 1) {
+		if (getEditor () != null && isMusicOn == 1) {
 			editor.sourceAudio.mute = false;
 		}
 	}
