@@ -141,6 +141,13 @@ namespace Host
 			healer.isHealer = true;
 			healer.unitType = Unit.TypeUnit.Air;
 			healer.unitTarget = Unit.TargetUnit.Troop;
+			Troop(11, "Knight", 200, 20, 0.5f).sizeUnit = 2;
+			Troop(14, "Destroyer", 150, 25, 0.3f);
+			Troop(9, "Ballista", 120, 20, 4).sizeUnit = 2;
+			Troop(10, "Dragon", 150, 20, 1.5f).unitType = Unit.TypeUnit.Air;
+			Troop(24, "Balloon", 120, 30, 0.3f).unitType = Unit.TypeUnit.Air;
+			Troop(37, "Golem", 300, 15, 0.3f).sizeUnit = 2;
+			Troop(39, "Shadow", 80, 15, 0.3f);
 			Spell<Spell>(6, "Fireball", false, Effect.EffectType.None).damage = 30;
 			Spell<Spell>(20, "Freeze", false, Effect.EffectType.Freeze).timeEffect = 2;
 			Spell<SpellHeal>(12, "Heal", true, Effect.EffectType.RemovePoison).damage = 20;

@@ -28,6 +28,10 @@ public class LevelScene : ADownload {
 	void Awake(){
 		// Loaded in Awake so Start and other components see saved data.
 		UserModel.loadData ();
+		// Below the maximum, one stamina comes back for each STAMINA_CD seconds since TickLast.
+		if (UserModel.stamina < UserModel.MAX_STAMINA) {
+			UserModel.addStaminaTime ((int)(Util.calculatingTimePass (new System.DateTime (UserModel.getLastTick ())) / UserModel.STAMINA_CD), true);
+		}
 		btnUpgrade.SetActive (true);
 		btnMoregame.SetActive (true);
 	}

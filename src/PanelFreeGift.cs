@@ -52,6 +52,7 @@ public class PanelFreeGift : ADownload {
 					cell.fillData (cell.id, IClickCB);
 				}
 				UserModel.diamon += 50;
+				UserModel.saveData ();
 			});
 			break;
 		case MISSION_VIDEO:
@@ -84,6 +85,7 @@ public class PanelFreeGift : ADownload {
 			// Reaching the minimum pays out and starts the cooldown, timed with UnbiasedTime.
 			if (MiniModel.Instance.missionInvite.getNumInvite () >= MissionInvite.MIN_INVITE) {
 				UserModel.diamon += MissionInvite.GOLD;
+				UserModel.saveData ();
 				MiniModel.Instance.missionInvite.increaseNumInvite (0, true);
 				MiniModel.Instance.missionInvite.setTime (MissionInvite.COUNT_DOWN);
 				MiniModel.Instance.missionInvite.lastTicks = UnbiasedTime.Instance.Now ().Ticks;
@@ -97,6 +99,7 @@ public class PanelFreeGift : ADownload {
 		// Only a fully watched ad pays out and starts the cooldown.
 		case ShowResult.Finished:
 			UserModel.diamon += MissionVideo.GOLD;
+			UserModel.saveData ();
 			MiniModel.Instance.missionVideo.setTime (MissionVideo.COUNT_DOWN);
 			MiniModel.Instance.missionVideo.lastTicks = UnbiasedTime.Instance.Now ().Ticks;
 			break;

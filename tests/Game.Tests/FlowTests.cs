@@ -21,7 +21,7 @@ namespace Game.Tests
 		[Fact]
 		public void DraggedTroopLandsWherePointsAllowSpellsShowTheirRangeAndOffFieldOrBottomCancels()
 		{
-			BattleGame g = Start(2, 6);
+			BattleGame g = Start(11, 6);
 			AreaDrag area = Object.FindObjectOfType<AreaDrag>();
 			PointerEventData e = new PointerEventData();
 			g.lstItem[0].unitClick();
@@ -33,8 +33,8 @@ namespace Game.Tests
 			Soldier s = (Soldier)Assert.Single(g.lstUnit1);
 			Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(340, 320)), s.transform.position);
 			Assert.True(s.run && s.team1);
-			Assert.Equal(17, g.point);
-			Assert.Equal(1, g.lstUnitUse[2]);
+			Assert.Equal(10, g.point);
+			Assert.Equal(1, g.lstUnitUse[11]);
 
 			area.OnPointerDown(e);
 			Pointer(340, 50);
@@ -48,7 +48,7 @@ namespace Game.Tests
 			area.OnDrag(e);
 			area.OnPointerUp(e);
 			Assert.Single(g.lstUnit1);
-			Assert.Equal(17, g.point);
+			Assert.Equal(10, g.point);
 
 			g.lstItem[1].unitClick();
 			Pointer(640, 360);
@@ -57,7 +57,7 @@ namespace Game.Tests
 			area.OnPointerUp(e);
 			Assert.False(g.rangeObj.activeSelf);
 			Assert.False(Object.FindObjectOfType<Spell>().isDone);
-			Assert.Equal(12, g.point);
+			Assert.Equal(5, g.point);
 			g.point = 2;
 			g.lstItem[0].unitClick();
 			area.OnPointerDown(e);

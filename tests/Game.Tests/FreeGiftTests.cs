@@ -31,7 +31,7 @@ namespace Game.Tests
 			open();
 			Assert.Equal(new[] { true, false, true }, Array.ConvertAll(cells, c => c.gameObject.activeSelf));
 			cells[0].onClick();
-			Assert.Equal(50, UserModel.diamon);
+			Assert.Equal(50, PlayerPrefs.GetInt("Diamon"));
 			Assert.Equal(new[] { false, true, true }, Array.ConvertAll(cells, c => c.gameObject.activeSelf));
 			Engine.Step();
 			Assert.Equal("0/10", cells[1].txtBtn.text);
@@ -47,6 +47,8 @@ namespace Game.Tests
 			Engine.Step();
 			Assert.Contains(">10h59m<", cells[1].txtTime.text);
 			Assert.False(cells[1].txtBtn.transform.parent.gameObject.activeSelf);
+			Engine.LoadScene("LevelScene");
+			Assert.Equal(90, UserModel.diamon);
 			Assert.Empty(Engine.Errors);
 		}
 
@@ -73,7 +75,7 @@ namespace Game.Tests
 			cells[2].onClick();
 			Advertisement.loaded.Add("rewardedVideo");
 			cells[2].onClick();
-			Assert.Equal(MissionVideo.GOLD, UserModel.diamon);
+			Assert.Equal(MissionVideo.GOLD, PlayerPrefs.GetInt("Diamon"));
 			Engine.Step();
 			Assert.Contains(">11h59m<", cells[2].txtTime.text);
 			panel.OnBeginDrag();

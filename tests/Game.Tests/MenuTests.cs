@@ -71,6 +71,12 @@ namespace Game.Tests
 			Assert.Equal("TestScene", Application.loadedLevelName);
 			Assert.Equal(2, UserModel.currentLevel);
 			Assert.Equal(0, PlayerPrefs.GetInt("Stamina"));
+			UnbiasedTime.Instance.offset = System.TimeSpan.FromSeconds(UserModel.STAMINA_CD * 4 + 60);
+			Engine.LoadScene("LevelScene");
+			Assert.Equal(4, UserModel.stamina);
+			UnbiasedTime.Instance.offset = System.TimeSpan.FromHours(10);
+			Engine.LoadScene("LevelScene");
+			Assert.Equal(UserModel.MAX_STAMINA, PlayerPrefs.GetInt("Stamina"));
 		}
 
 		[Fact]

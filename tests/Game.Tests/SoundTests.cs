@@ -35,7 +35,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SoundOffPlaysNothingAndMusicMutesWhenOffAndResumes()
+		public void SoundOffPlaysNothingAndMutesMusicAndABattlesEndKeepsThePlayersToggle()
 		{
 			GGSoundManager settings = GGSoundManager.getInstance();
 			settings.isSFXOn = 0;
@@ -46,13 +46,16 @@ namespace Game.Tests
 				settings.playSFX("hit");
 				Assert.Null(players(sound));
 				Assert.True(sound.sourceAudio.mute);
-				settings.resumeMusic();
-				Assert.True(sound.sourceAudio.mute);
 				settings.isMusicOn = 1;
-				settings.resumeMusic();
+				sound.sourceAudio.clip = new AudioClip { name = "music", length = 100 };
+				sound.MuteMusic();
 				Assert.False(sound.sourceAudio.mute);
 				sound.MuteMusic();
+				FieldTests.Field().popupEndGame.quit();
+				Engine.Step();
+				Assert.Equal("LevelScene", Application.loadedLevelName);
 				Assert.True(sound.sourceAudio.mute);
+				Assert.True(sound.sourceAudio.isPlaying);
 			}
 			finally { settings.isSFXOn = 1; settings.isMusicOn = 1; }
 		}

@@ -36,8 +36,9 @@ public class GGSoundManager {
 	}
 
 	public void resumeMusic () {
-		if (getEditor () != null && isMusicOn == 1) {
-			editor.sourceAudio.mute = false;
+		// The music plays on; its mute is left to isMusicOn and the player's toggle.
+		if (getEditor () != null && !editor.sourceAudio.isPlaying) {
+			editor.sourceAudio.Play ();
 		}
 	}
 }
