@@ -6,7 +6,7 @@ using weldarel.database;
 
 namespace Host
 {
-	/// <summary>"BattleScene": "Script" with BattleScene and its card buttons, mana text, drag area and loading panel,
+	/// <summary>"BattleScene": the camera, "Script" with BattleScene and its card buttons, mana text, drag area and loading panel,
 	/// and "CanvasPopup/Panel"; registers the prefabs it loads: a unit per hero of the table, the health bar and
 	/// the skill prefabs.</summary>
 	public static class BattleSceneBuilder
@@ -29,6 +29,9 @@ namespace Host
 			Resources.Register("Prefabs/BattleScene/HealthBar", bar);
 
 			Scenes.Child(new GameObject("CanvasPopup"), "Panel");
+			GameObject cam = new GameObject("Main Camera");
+			cam.tag = "MainCamera";
+			cam.AddComponent<Camera>();
 			GameObject canvas = new GameObject("Canvas");
 			BattleScene scene = new GameObject("Script").AddComponent<BattleScene>();
 			scene.btnUnit = new GameObject[4];
@@ -45,6 +48,7 @@ namespace Host
 			}
 			scene.txtPoint = Scenes.Child(canvas, "Mana").AddComponent<Text>();
 			scene.areaDrag = Scenes.Child(canvas, "AreaDrag");
+			scene.areaDrag.AddComponent<AreaDragBattle>();
 			scene.areaDrag.SetActive(false);
 			scene.loadingBattle = Scenes.Child(canvas, "LoadingBattle").AddComponent<LoadingBattle>();
 		}

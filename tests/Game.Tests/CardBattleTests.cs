@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using ixranex.common;
@@ -69,19 +70,40 @@ namespace Game.Tests
 			Assert.Empty(Engine.Errors);
 		}
 
+		/// <summary>Taps a card, then releases the pointer over the field at a world point.</summary>
+		static void play(BattleScene scene, int slot, float x, float y)
+		{
+			scene.btnUnit[slot].GetComponent<Button>().onClick.Invoke();
+			Engine.Step();
+			Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y));
+			scene.areaDrag.GetComponent<AreaDragBattle>().OnPointerUp(new UnityEngine.EventSystems.PointerEventData());
+		}
+
 		[Fact]
 		public void EachFrameStepsTheBattleAndShowsItUntilItEnds()
 		{
 			BattleScene scene = open();
-			stepUntil(() => mana(scene) >= 6);
+			stepUntil(() => cards(scene)[1] != "/");
+			play(scene, 1, -4, 0);
+			Engine.Step(5);
+			Assert.True(mana(scene) < 4);
+			Assert.Equal("4/3", cards(scene)[1]);
+			Assert.False(scene.areaDrag.activeSelf);
 			for (int k = 0; k < 4; k++)
 			{
 				stepUntil(() => mana(scene) >= 6, 1000);
 				int before = mana(scene);
-				scene.btnUnit[1].GetComponent<Button>().onClick.Invoke();
-				scene.requestUnit(-4, 0.6f - k * 0.6f);
+				play(scene, 1, -4, 0.6f - k * 0.6f);
 				Engine.Step(2);
-				if (k == 0) Assert.Equal(new[] { before - 4 + "", "6/4" }, new[] { scene.txtPoint.text, cards(scene)[1] });
+				if (k == 0)
+				{
+					Assert.Equal(new[] { before - 4 + "", "6/4" }, new[] { scene.txtPoint.text, cards(scene)[1] });
+					stepUntil(() => scene.dictHero.Count == 3);
+					UnitController played = scene.dictHero.Values.Last();
+					Assert.Equal("Unit3(Clone)", played.gameObject.name);
+					Assert.Equal(-4, played.transform.position.x, 1);
+					Assert.Equal(0.6f, played.transform.position.y, 1);
+				}
 			}
 			HashSet<string> seen = new HashSet<string>();
 			for (int i = 0; i < 3000 && !scene.endGame; i++)
