@@ -29,9 +29,7 @@ namespace Host
 			Resources.Register("Prefabs/BattleScene/HealthBar", bar);
 
 			Scenes.Child(new GameObject("CanvasPopup"), "Panel");
-			GameObject cam = new GameObject("Main Camera");
-			cam.tag = "MainCamera";
-			cam.AddComponent<Camera>();
+			Scenes.MainCamera();
 			GameObject canvas = new GameObject("Canvas");
 			BattleScene scene = new GameObject("Script").AddComponent<BattleScene>();
 			scene.btnUnit = new GameObject[4];

@@ -57,6 +57,12 @@ namespace Host
 			return go;
 		}
 
+		/// <summary>The scene's "Main Camera", which Camera.main finds.</summary>
+		public static void MainCamera()
+		{
+			new GameObject("Main Camera").AddComponent<Camera>().gameObject.tag = "MainCamera";
+		}
+
 		/// <summary>A child object under parent, as a scene file nests them.</summary>
 		public static GameObject Child(GameObject parent, string name)
 		{

@@ -13,9 +13,7 @@ namespace Host
 		public static void Build()
 		{
 			RegisterPrefabs();
-			GameObject cam = new GameObject("Main Camera");
-			cam.tag = "MainCamera";
-			cam.AddComponent<Camera>();
+			Scenes.MainCamera();
 			Scenes.UI(new GameObject("CanvasPopup", typeof(RectTransform)), "Panel");
 
 			GameObject game = new GameObject("Game");
