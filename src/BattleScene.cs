@@ -82,8 +82,8 @@ public class BattleScene : ADownload {
             loadingBattle.cntResLoaded++;
         }
 
-        // The same completion check runs in addObjPool; whichever load finishes last sends the
-        // battle request.
+        // The same completion check runs in addObjPool, which sends the battle request once the
+        // last batch is spawned, even when this load has already come in.
         if (loadingBattle.cntResLoaded == loadingBattle.totalRes) {
             loadingBattle.gameObject.SetActive(false);
             GGMethod.getInstance().sendNoData(GGMethod.TEST_BATTLE, this);
@@ -308,7 +308,7 @@ public class BattleScene : ADownload {
             loadingBattle.cntResLoaded++;
         }
 
-        if (loadingBattle.cntResLoaded == loadingBattle.totalRes) {
+        if (loadingBattle.cntResLoaded >= loadingBattle.totalRes) {
             loadingBattle.gameObject.SetActive(false);
             GGMethod.getInstance().sendNoData(GGMethod.TEST_BATTLE, this);
         }

@@ -229,5 +229,6 @@ public class GGMethod
 			// network connection.
 			mHandler.toastMsg ("Không thể  kết nối đến hệ thống.Vui lòng kiểm tra lại kết nối mạng!!!",1f);
 		}    
+		www.Dispose ();
 	}
 }

@@ -35,19 +35,19 @@ public class GGSocial {
 
 	}
 	/// <summary>
-	/// The score sent is the running total kept in PlayerPrefs plus mScore; it is only saved after
-	/// the report callback runs.
+	/// The score sent is the running total kept in PlayerPrefs plus mScore; it is saved before the
+	/// report goes out, so a second push before the callback adds to it.
 	/// </summary>
 	public static void pushScore( int mScore,ADownload handler){
 		if(login){
 			int pushScore=PlayerPrefs.GetInt("pushScore",0);
 			pushScore+=mScore;
+			//save
+			PlayerPrefs.SetInt("pushScore",pushScore);
 			PlayGamesPlatform.Instance.ReportScore(pushScore,
 				"YOUR_LEADERBOARD_ID", (bool success) => {
 				// handle success or failure
 				Debug.Log((success)?"Reported score successfully":"Failed to report score");
-					//save
-					PlayerPrefs.SetInt("pushScore",pushScore);
 				});
 		}
 	}

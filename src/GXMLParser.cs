@@ -130,9 +130,8 @@ public class GXMLParser
 	public static int[] parseEffectDuration(JSONArray arr) {
 		int[] dut = new int[arr.Count];
 		for (int i = 0; i < arr.Count; i++) {
-			// AsInt truncates before dividing, so fractional seconds in duration are lost; 1.5
-			// becomes 1 s, i.e. 50 blocks.
-			dut[i] = Convert.ToInt32(arr[i].AsInt / BattleConfig.blockInSecond);
+			// Seconds become blocks, fractions included; 1.5 s is 75 blocks.
+			dut[i] = Convert.ToInt32(arr[i].AsFloat / BattleConfig.blockInSecond);
 		}
 		
 		return dut;

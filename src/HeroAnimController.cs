@@ -173,8 +173,9 @@ public class HeroAnimController : MonoBehaviour
 
 	public void reset ()
 	{
-		// Each call adds the handlers again, so calling this more than once makes them fire more
-		// than once.
+		// The handlers are taken off before being added, so they fire once however often this runs.
+		skeletonAnim.state.Event -= HandleEvent;
+		skeletonAnim.state.Complete -= HandleComplete;
 		skeletonAnim.state.Event += HandleEvent;
 		skeletonAnim.state.Complete += HandleComplete;
 

@@ -441,7 +441,8 @@ public class Soldier : Unit
             GGDamageRadius radiusDamage = new GGDamageRadius();
             if (isHealer)
                 radiusDamage.damage = -damage;
-            radiusDamage.damage = damage;
+            else
+                radiusDamage.damage = damage;
             radiusDamage.pos = unitNear.getHitPos().transform.position;
             radiusDamage.damgeRadius = damageRadius;
             radiusDamage.time = time;

@@ -8,11 +8,10 @@ public class SpellAttackTarget : Spell {
 		BattleGame game = GameObject.Find("Game").GetComponent<BattleGame>();
 		List<Unit> lst = game.getUnitsInbound(this.team1, transform.position.x, transform.position.y, rangeFocus, unitTarget);
 		Unit unitHitted = null;
-		// Stops at the first unit that canAtk allows; if none qualify, the last unit in the list
-		// is still used.
+		// Stops at the first unit that canAtk allows; if none qualify, no unit is used.
 		for (int i = 0; i < lst.Count; i ++) {
-			unitHitted = lst[i];
-			if (game.canAtk(unitHitted)) {
+			if (game.canAtk(lst[i])) {
+				unitHitted = lst[i];
 				break;
 			}
 		}

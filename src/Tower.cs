@@ -86,11 +86,12 @@ public class Tower : Unit {
 	}
 
 	/// <summary>
-	/// The target is checked again after the delay, because it may have died or left while waiting.
+	/// The target is checked again after the delay, because it may have died or left while waiting;
+	/// if the tower has moved on to another target, the captured one is not hit.
 	/// </summary>
 	private IEnumerator attackTarget(Unit unitNear, float delay) {
 		yield return new WaitForSeconds(delay);
-		if (canAttackTarget()) {
+		if (canAttackTarget() && unitNear == this.unitNear) {
 			if (sound_atk.Length > 0) {
 				GGSoundManager.getInstance().playSFX(sound_atk);
 			}

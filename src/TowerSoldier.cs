@@ -74,6 +74,7 @@ public class TowerSoldier : Tower
 
         ani.gameObject.SetActive(true);
         transform.FindChild("Building_destroyed").gameObject.SetActive(false);
+        progessSummon.gameObject.SetActive(true);
         listUnit.Clear();
         t = 0;
     }

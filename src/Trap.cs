@@ -65,6 +65,7 @@ public class Trap : Unit
         transform.FindChild("Building_destroyed").gameObject.SetActive(false);
         isDone = false;
         t = 0;
+        tmpReat = 0;
     }
 
     /// <summary>

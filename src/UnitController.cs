@@ -227,7 +227,7 @@ public class UnitController : MonoBehaviour
 		if (currentStatus.Equals ("Die"))
 			return;
 		currentStatus = status;
-		aniUnit.AnimationNameNew (status,loop);
+		aniUnit.AnimationName (status, timeScale, loop);
 	}
 
 	void LateUpdate(){

@@ -12,16 +12,17 @@ namespace UnityEngine
 		public Dictionary<string, string> headers = new Dictionary<string, string>();
 	}
 
-	public class WWW : CustomYieldInstruction
+	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		static readonly HttpClient client = new HttpClient();
+		readonly HttpRequestMessage request;
 		readonly Task task;
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url) { Content = new ByteArrayContent(postData) };
+			request = new HttpRequestMessage(HttpMethod.Post, url) { Content = new ByteArrayContent(postData) };
 			foreach (KeyValuePair<string, string> h in headers) request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
 			task = send(request);
 		}
@@ -39,5 +40,8 @@ namespace UnityEngine
 
 		/// <summary>A frame lasts its real 0.02 s while the reply is awaited.</summary>
 		public override bool keepWaiting { get { return !task.Wait(TimeSpan.FromSeconds(Time.unscaledDeltaTime)); } }
+
+		/// <summary>Frees the request and its posted data.</summary>
+		public void Dispose() { request.Dispose(); }
 	}
 }

@@ -73,7 +73,7 @@ namespace ixranex.dependence
 
 
 		/** Dung de play replay */
-		public static void getReplayMode (BattleProto battleProto)
+		public static DefaultMode getReplayMode (BattleProto battleProto)
 		{
 			EpisodeMode mode = new EpisodeMode ();
 			addModeRandom (mode, battleProto.random);
@@ -82,6 +82,7 @@ namespace ixranex.dependence
 				// taken from the proto.
 				mode.setTeamByRequest (getListGenerateRequest (battleProto.aTeam [team].aRequestGen, battleProto.aTeam [team].aHero), battleProto.aTeam [team].team1);
 			}
+			return mode;
 		}
 
 		/** Dung de play replay */
@@ -143,8 +144,8 @@ namespace ixranex.dependence
 				if (i < heroUnit.Point.Length)
 					heroUnit.Point [i] = pbHero.point [i];
 			}
-			// CurrentPoint is given the same array as Point.
-			heroUnit.CurrentPoint = heroUnit.Point;
+			// CurrentPoint starts as a copy of Point, so changes to current stats leave the base alone.
+			heroUnit.CurrentPoint = (float[])heroUnit.Point.Clone ();
 			heroUnit.initSkills (hero.aSkill, pbHero.levelSkill, JsonUtil.arrToInt (pbHero.levelSkill));
 			// A summonHeroId of 0 or less means the hero has no summon.
 			if (hero.summonHeroId > 0) {

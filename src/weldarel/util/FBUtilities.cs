@@ -78,6 +78,9 @@ namespace weldarel.util {
 		public void getFriends () {
 			// Only one page of at most 50 ids is read, and it replaces the previous list.
 			FB.API("/me/invitable_friends?fields=id&limit=50", HttpMethod.GET, graphResult => {
+				// A failed request keeps the previous list.
+				if (!string.IsNullOrEmpty(graphResult.Error))
+					return;
 				JSONNode json = JSON.Parse(graphResult.RawResult);
 				JSONArray arrFriends = json ["data"].AsArray;
 				friends.Clear();

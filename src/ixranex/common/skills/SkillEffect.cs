@@ -12,10 +12,9 @@ namespace ixranex.common.skills
 	{
 		
 		/// <summary>
-		/// Names are indexed by the SPECIAL_ codes, but from index 3 they do not match: 3 is
-		/// BLOCK_EFFECT in code and BLOOD_STEAL here.
+		/// Names indexed by the SPECIAL_ codes.
 		/// </summary>
-		public static readonly String[] SPECIAL_NAME = { string.Empty, "STUN", "SILENT", "BLOOD_STEAL", "BLOCK_EFFECT", "REMOVE_EFFECT", "REVIVE", "SUMMON"};
+		public static readonly String[] SPECIAL_NAME = { string.Empty, "STUN", "SILENT", "BLOCK_EFFECT", "REMOVE_EFFECT", "REVIVE", "SUMMON"};
 		
 		public const int EFFECT_DAMAGE = 1;
 		public const int EFFECT_POINT = 2;

@@ -51,8 +51,8 @@ namespace ixranex.common.units
 			HeroUnit targetHero = null;
 			for (int i = 0; i < aTargetHero.Count; i++)
 			{
-				// Takes the first enemy within followRange in list order, not the nearest.
-				if (BattleMath.distance(aTargetHero[i].pos, pos) < followRange)
+				// Takes the first living enemy within followRange in list order, not the nearest.
+				if (aTargetHero[i].alive() && BattleMath.distance(aTargetHero[i].pos, pos) < followRange)
 				{
 					targetHero = aTargetHero[i];
 					break;
@@ -374,9 +374,9 @@ namespace ixranex.common.units
 						currentPoint[i] = point[i];
 					}
 					
-					// HP is restored to a percentage of max, e.g. 1000 max and 40 gives 400. It
-					// reads level, not the output's level used above.
-					currentPoint[PointIndex.HP] = point[PointIndex.HP] * effect.Point[level] / 100;
+					// HP is restored to a percentage of max, e.g. 1000 max and 40 gives 400, at the
+					// skill output's level like the effects above.
+					currentPoint[PointIndex.HP] = point[PointIndex.HP] * effect.Point[skillOutput.Level] / 100;
 					
 					// A revived unit gets a fresh id, so references keyed on the old id no longer
 					// match it.

@@ -164,8 +164,10 @@ namespace ixranex.common.units
                     {
                         list.Add(heroSkillBattle);
                     }
-                    // This is reassigned each time a type 10 skill is added, and earlier picks
-                    // keep their NormalSkill flag, so more than one skill can end up flagged.
+                    // This is reassigned each time a type 10 skill is added, and the earlier pick
+                    // loses its NormalSkill flag, so only one skill ends up flagged.
+                    if (normalSkill != null)
+                        normalSkill.NormalSkill = false;
                     normalSkill = list[list.Count - 1];
                     normalSkill.NormalSkill = true;
                 }
