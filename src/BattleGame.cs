@@ -104,7 +104,8 @@ public class BattleGame : ADownload {
 		}
 	}
 
-	/// <summary>A landed action: the hit and its effect (negative damage heals).</summary>
+	/// <summary>A landed action: the hit and its effect (negative damage heals). An area hits the sender's
+	/// opponents, and an area heal the sender's own side.</summary>
 	void runAction(GGActionGame action){
 		if (action is GGDamageTarget) {
 			GGDamageTarget a = (GGDamageTarget)action;
@@ -115,7 +116,7 @@ public class BattleGame : ADownload {
 		} else if (action is GGDamageRadius) {
 			GGDamageRadius a = (GGDamageRadius)action;
 			Vector3 pos = a.target != null ? a.target.transform.position : a.pos;
-			foreach (Unit unit in (a.team1 ? lstUnit2 : lstUnit1).ToArray()) {
+			foreach (Unit unit in (a.team1 == a.damage < 0 ? lstUnit1 : lstUnit2).ToArray()) {
 				if (unit.health > 0 && checkTarget(a.unitTarget, unit.unitType)
 					&& Util.checkCollider(unit.transform.position + unit.offsetBody, unit.rangeBody, pos, a.damgeRadius)) {
 					unit.hit(a.damage);

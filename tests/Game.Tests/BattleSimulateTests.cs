@@ -70,6 +70,7 @@ namespace Game.Tests
 			Assert.Equal(250, GXMLParser.ParseUserExp()[2]);
 			Assert.Equal(120, GXMLParser.ParseUserExpHero()[2]);
 			Assert.Equal(50, GXMLParser.parseCostExchange()["DiamondSpinHero"]);
+			Assert.Equal(new[] { 75 }, GXMLParser.parseEffectDuration(SimpleJSON.JSON.Parse("[1.5]").AsArray));
 		}
 
 		[Fact]
@@ -102,6 +103,11 @@ namespace Game.Tests
 			RequestActive sent = verify.aTeam[0].aRequestActive.Single();
 			Assert.Equal((3, 40, 1.5f), (sent.id, sent.block, sent.param[0]));
 
+			Assert.IsType<EpisodeMode>(BattleClientUtil.getReplayMode(read));
+			var hero = BattleClientUtil.getHeroUnit(read.aTeam[0].aHero[2]);
+			hero.CurrentPoint[PointIndex.HP] -= 100;
+			Assert.Equal((800, 700), (hero.Point[PointIndex.HP], hero.CurrentPoint[PointIndex.HP]));
+
 			GenerateRequest gen = BattleClientUtil.getListGenerateRequest(new List<RequestGen> { new RequestGen { heroId = 5, position = 10 } }, read.aTeam[0].aHero).Single();
 			Assert.Equal((5, BattleConfig.posX[10], BattleConfig.posY[10]), (gen.UnitId, gen.PosX, gen.PosY));
 		}
@@ -126,7 +132,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void GiantsWalkPastSoldiersToTheKingWhileSoldiersHitTheNearest()
+		public void GiantsWalkPastSoldiersToTheKingWhileSoldiersHitTheNearestAndWalkOnWhenItFalls()
 		{
 			DefaultMode mode = Fight(new[] { 4 }, new[] { 2 });
 			var acts = Step(mode, 600);
@@ -134,6 +140,10 @@ namespace Game.Tests
 			Assert.Contains(120, Hits(acts, 2));
 			Assert.Contains(40, Hits(acts, 4));
 			Assert.Empty(Hits(acts, 3));
+
+			acts = Step(Fight(new[] { 3, 3 }, new[] { 2 }), 600);
+			int fall = acts.First(x => x.id == 5 && x.a is BeAttackAction b && b.currentHp == 0).block;
+			Assert.Contains(acts, x => x.id == 4 && x.a is MoveAction && x.block == fall);
 		}
 
 		[Fact]

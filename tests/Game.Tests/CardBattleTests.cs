@@ -155,15 +155,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void LoadingAssetReportsTheLoadedResourceToTheScene()
+		public void LoadingAssetReportsTheLoadedResourceToTheSceneAndTheBattleIsStillAskedFor()
 		{
-			BattleScene scene = open(false);
-			Engine.Step(3);
-			int loaded = scene.loadingBattle.cntResLoaded, units = UnityEngine.Object.FindObjectsOfType<UnitController>().Length;
+			BattleScene scene = open();
+			int units = UnityEngine.Object.FindObjectsOfType<UnitController>().Length;
 			new LoadingAsset().load("loadingUnit", "Prefabs/Unit/Unit2", null, scene);
 			Engine.Step();
-			Assert.Equal(loaded + 1, scene.loadingBattle.cntResLoaded);
+			Assert.Equal(1, scene.loadingBattle.cntResLoaded);
 			Assert.Equal(units, UnityEngine.Object.FindObjectsOfType<UnitController>().Length);
+			stepUntil(() => cards(scene)[0] != "/");
+			Assert.Equal(15, scene.loadingBattle.cntResLoaded);
 		}
 
 		[Fact]

@@ -89,6 +89,15 @@ namespace Game.Tests
 			hurt.health = 40;
 			Engine.Step(60);
 			Assert.True(hurt.health > 40);
+			healer.die();
+
+			Soldier hurt2 = Put<Soldier>(g, true, 2, 6, 5), near = Put<Soldier>(g, false, 2, 6.3f, 5);
+			hurt2.run = near.run = false;
+			hurt2.health = near.health = 40;
+			Put<Soldier>(g, true, 33, 5, 5).damageRadius = 1;
+			Engine.Step(60);
+			Assert.True(hurt2.health > 40);
+			Assert.Equal(40, near.health);
 			Assert.Empty(Engine.Errors);
 		}
 
@@ -243,6 +252,11 @@ namespace Game.Tests
 			g.requestUnit(-8, -4);
 			Engine.Step(2);
 			Assert.Equal(17, g.point);
+			Put<Soldier>(g, false, 2, -8, 4).setInvisible();
+			g.requestUnit(-8, 4);
+			Engine.Step(2);
+			Assert.Equal(17, g.point);
+			Assert.Equal(g.lstUnit2[0], a.unitNear);
 
 			int before = g.lstUnit1.Count;
 			Cast(g, 32, -3, -3);
