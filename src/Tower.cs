@@ -78,20 +78,23 @@ public class Tower : Unit {
 		base.initData (team1);
 	}
 
-	public bool canAttackTarget() {
-		if (!freeze && unitNear != null && unitNear.health > 0 && health > 0) {
+	/// <summary>
+	/// True while the tower still holds target as its live target and can strike; a target it has
+	/// moved on from is not hit.
+	/// </summary>
+	public bool canAttackTarget(Unit target) {
+		if (!freeze && unitNear != null && target == unitNear && unitNear.health > 0 && health > 0) {
 			return true;
 		}
 		return false;
 	}
 
 	/// <summary>
-	/// The target is checked again after the delay, because it may have died or left while waiting;
-	/// if the tower has moved on to another target, the captured one is not hit.
+	/// The target is checked again after the delay, because it may have died or left while waiting.
 	/// </summary>
 	private IEnumerator attackTarget(Unit unitNear, float delay) {
 		yield return new WaitForSeconds(delay);
-		if (canAttackTarget() && unitNear == this.unitNear) {
+		if (canAttackTarget(unitNear)) {
 			if (sound_atk.Length > 0) {
 				GGSoundManager.getInstance().playSFX(sound_atk);
 			}

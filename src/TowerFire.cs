@@ -13,7 +13,7 @@ public class TowerFire : Tower {
 	/// </summary>
 	private IEnumerator attackTarget(Unit unitNear, float delay) {
 		yield return new WaitForSeconds(delay);
-		if (canAttackTarget() && unitNear == this.unitNear) {
+		if (canAttackTarget(unitNear)) {
 			if (sound_atk.Length > 0) {
 				GGSoundManager.getInstance().playSFX(sound_atk);
 			}

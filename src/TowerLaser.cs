@@ -31,7 +31,7 @@ public class TowerLaser : Tower {
 	
 	private IEnumerator attackTarget(Unit unitNear, float delay) {
 		yield return new WaitForSeconds(delay);
-		if (canAttackTarget() && unitNear == this.unitNear) {
+		if (canAttackTarget(unitNear)) {
 			GGDamageTarget action = new GGDamageTarget();
 			// Damage counts as a percent of max HP, e.g. damage 5 against 200 max HP deals 10.
 			action.damage = damage * unitNear.maxHp / 100;

@@ -10,7 +10,7 @@ public class TowerLighting : Tower {
 
 	private IEnumerator attackTarget(Unit unitNear, float delay) {
 		yield return new WaitForSeconds(delay);
-		if (canAttackTarget() && unitNear == this.unitNear) {
+		if (canAttackTarget(unitNear)) {
 			if (sound_atk.Length > 0) {
 				GGSoundManager.getInstance().playSFX(sound_atk);
 			}
