@@ -191,7 +191,7 @@ namespace ixranex.common
 		    HeroUnit heroPr = output.FromHero;
 		    // A caster whose point 2 is above 0 hits an area of the enemy team instead of its
 		    // single target.
-		    if (heroPr.getPoint(2) > 0)
+		    if (heroPr.getPoint(PointIndex.DAMAGE_RADIUS) > 0)
 		    {
 		        output.FromHero.oppTeam.processDamageAreaEffect(output, effect, blockTime);
 		    }

@@ -74,7 +74,7 @@ namespace ixranex.common
         public virtual void genKing()
         {
             // The speed slot is filled with the team action id.
-            teamAction.addAction(new HeroSummonAction(theKing.Id, theKing.HeroId, theKing.getCurrentPoint(1), theKing.getCurrentPoint(1), (float)teamAction.id, theKing.pos.clone(), team1, HeroSummonAction.DEPLOY));
+            teamAction.addAction(new HeroSummonAction(theKing.Id, theKing.HeroId, theKing.getCurrentPoint(PointIndex.HP), theKing.getCurrentPoint(PointIndex.HP), (float)teamAction.id, theKing.pos.clone(), team1, HeroSummonAction.DEPLOY));
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace ixranex.common
                     if (req.Status == GenerateRequest.WAIT_DEPLOY)
                     {
                         HeroUnit deployUnit = mUnit[req.UnitId];
-                        this.updateMana(blockTime, -(int)deployUnit.getPoint(0), false);
+                        this.updateMana(blockTime, -(int)deployUnit.getPoint(PointIndex.MANA_COST), false);
 
                         int index = genUnit.IndexOf(req.UnitId);
                         // IndexOf gives -1 when the id is not in the deck, and RemoveAt then
@@ -155,7 +155,7 @@ namespace ixranex.common
 
                         // Stat 9 in seconds becomes a block count. The cast to int truncates, so
                         // any fractional block is dropped.
-                        req.GenerateBlock = blockTime + (int)(deployUnit.getPoint(9) / BattleConfig.blockInSecond);
+                        req.GenerateBlock = blockTime + (int)(deployUnit.getPoint(PointIndex.DEPLOY_TIME) / BattleConfig.blockInSecond);
                         req.Status = GenerateRequest.DEPLOY;
                     }
                     else
@@ -179,7 +179,7 @@ namespace ixranex.common
             for (; i < aUnit.Count; i++)
             {
                 HeroUnit unit = aUnit[i];
-                if (unit.getCurrentPoint(1) <= 0)
+                if (unit.getCurrentPoint(PointIndex.HP) <= 0)
                 {
                     aUnit.RemoveAt(i--);
                     teamAction.addAction(new HeroSummonAction(unit.Id, unit.Team1));
@@ -205,7 +205,7 @@ namespace ixranex.common
             {
                 // The hit radius is the attacker's stat 2, measured from the skill's target
                 // position.
-                if (BattleMath.distance(targetPos, unit.pos) <= fromHero.getPoint(2))
+                if (BattleMath.distance(targetPos, unit.pos) <= fromHero.getPoint(PointIndex.DAMAGE_RADIUS))
                 {
                     unit.beAttack(output.FromHero, output.SkillIndex, damage, effect.Type, effect.BloodSteal, effect.HitPrefab, blockTime);
                 }
@@ -318,7 +318,7 @@ namespace ixranex.common
             HeroUnit deployUnit = mUnit[unitId];
             // Mana is only checked here and is charged later, when the request comes due, so
             // several requests can pass against the same mana.
-            if (deployUnit.getPoint(0) <= mana)
+            if (deployUnit.getPoint(PointIndex.MANA_COST) <= mana)
                 genReq.Add(new GenerateRequest(blockTime, unitId, deployUnit.Level, posX, posY));
         }
 
@@ -355,7 +355,7 @@ namespace ixranex.common
         {
             foreach (HeroUnit unit in aUnit)
             {
-                if (unit.atkUnit != null && unit.atkUnit.getCurrentPoint(1) > 0 && BattleMath.distance(unit.pos, unit.atkUnit.pos) <= unit.getPoint(7))
+                if (unit.atkUnit != null && unit.atkUnit.getCurrentPoint(PointIndex.HP) > 0 && BattleMath.distance(unit.pos, unit.atkUnit.pos) <= unit.getPoint(PointIndex.RANGE))
                     continue;
                 else
                     unit.updateTarget(blockTime);

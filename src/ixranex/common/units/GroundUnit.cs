@@ -104,7 +104,7 @@ namespace ixranex.common.units
 			}
 			if (skill.Skill.Id == normalSkill.Skill.Id)
 			{
-				normalSkill.Speed = getAnimationSpeed(5);	// toc do tan cong thuong
+				normalSkill.Speed = getAnimationSpeed(PointIndex.ATTACK_SPEED);	// toc do tan cong thuong
 				heroAction.addAction(new SkillAction(skill.AnimationIndex, normalSkill.Speed, targetPos.clone()));
 			}
 			else

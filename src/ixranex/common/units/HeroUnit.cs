@@ -197,12 +197,12 @@ namespace ixranex.common.units
 
             // Stat 7 is the attack range. The follow range never drops below its start value of 3;
             // for example, an attack range of 1.5 still gives a follow range of 3.
-            this.atkRange = point[7];
+            this.atkRange = point[PointIndex.RANGE];
             this.followRange = atkRange < followRange ? followRange : atkRange;
 
             // Records the deploy step with current HP (stat 1) given as both HP values and the
             // stat 8 ratio as animation speed.
-            heroAction.addAction(new HeroSummonAction(id, heroId, currentPoint[1], currentPoint[1], getAnimationSpeed(8), pos.clone(), team1, HeroSummonAction.DEPLOY));
+            heroAction.addAction(new HeroSummonAction(id, heroId, currentPoint[PointIndex.HP], currentPoint[PointIndex.HP], getAnimationSpeed(PointIndex.MOVE_SPEED), pos.clone(), team1, HeroSummonAction.DEPLOY));
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace ixranex.common.units
                 return false;
             }
 
-            if (atkUnit != null && atkUnit.getCurrentPoint(1) > 0)
+            if (atkUnit != null && atkUnit.getCurrentPoint(PointIndex.HP) > 0)
             {
                 return false;
             }
@@ -235,7 +235,7 @@ namespace ixranex.common.units
             // With no living follow target, the unit heads to the enemy king. It moves a fixed
             // 0.02 units each step whatever its speed stat.
             Position pos = oppTeam.theKing.pos;
-            if (followUnit != null && followUnit.getCurrentPoint(1) > 0)
+            if (followUnit != null && followUnit.getCurrentPoint(PointIndex.HP) > 0)
             {
                 pos = followUnit.pos;
             }
@@ -542,9 +542,9 @@ namespace ixranex.common.units
         {
             if (this.alive())
             {
-                damage = heroId == 1 ? atkHero.getCurrentPoint(4) : atkHero.getCurrentPoint(3);
-                this.currentPoint[1] = currentPoint[1] > damage ? currentPoint[1] - damage : 0;
-                this.heroAction.addAction(new BeAttackAction(this.currentPoint[1], damage, false, typeDamage, hitPrefab));
+                damage = heroId == 1 ? atkHero.getCurrentPoint(PointIndex.DAMAGE_KING) : atkHero.getCurrentPoint(PointIndex.DAMAGE_UNIT);
+                this.currentPoint[PointIndex.HP] = currentPoint[PointIndex.HP] > damage ? currentPoint[PointIndex.HP] - damage : 0;
+                this.heroAction.addAction(new BeAttackAction(this.currentPoint[PointIndex.HP], damage, false, typeDamage, hitPrefab));
             }
         }
 
@@ -554,9 +554,9 @@ namespace ixranex.common.units
         /// </summary>
         public virtual void increaseHp(float value)
         {
-            currentPoint[1] = currentPoint[1] + value > point[1] ? point[1]
-                : currentPoint[1] + value;
-            heroAction.addAction(new BuffPointAction(1, point[1], currentPoint[1], value, 0, false));
+            currentPoint[PointIndex.HP] = currentPoint[PointIndex.HP] + value > point[PointIndex.HP] ? point[PointIndex.HP]
+                : currentPoint[PointIndex.HP] + value;
+            heroAction.addAction(new BuffPointAction(PointIndex.HP, point[PointIndex.HP], currentPoint[PointIndex.HP], value, 0, false));
         }
 
         public virtual void doSkill(int activeType, int blockTime, float[] @params)
@@ -580,11 +580,11 @@ namespace ixranex.common.units
             float nearestDistance = 1000f;
             foreach (HeroUnit h in allyArr)
             {
-                if (h.getCurrentPoint(1) > 0)
+                if (h.getCurrentPoint(PointIndex.HP) > 0)
                 {
-                    if (point[6] == 1
-                        || (point[6] == 2 && h.Tunit != 2)
-                        || (point[6] == 3 && h.Tunit == 3))
+                    if (point[PointIndex.TARGET] == PointIndex.TARGET_ALL
+                        || (point[PointIndex.TARGET] == PointIndex.TARGET_GROUND && h.Tunit != PointIndex.UNIT_AIR)
+                        || (point[PointIndex.TARGET] == PointIndex.TARGET_TOWER && h.Tunit == PointIndex.UNIT_TOWER))
                     {
                         float tmpDistance = BattleMath.distance(h.pos, pos);
                         if (tmpDistance < nearestDistance)
