@@ -41,10 +41,10 @@ namespace ixranex.common
 			team = new TeamBattle[2];
 			// Both teams are created before being linked, since each oppTeam needs the other to
 			// exist.
-			this.team[0] = new TeamBattle(true, this.isPvP, this);
-			this.team[1] = new TeamBattle(false, this.isPvP, this);
-			this.team[0].oppTeam = team[1];
-			this.team[1].oppTeam = team[0];
+			this.team[TEAM1] = new TeamBattle(true, this.isPvP, this);
+			this.team[TEAM2] = new TeamBattle(false, this.isPvP, this);
+			this.team[TEAM1].oppTeam = team[TEAM2];
+			this.team[TEAM2].oppTeam = team[TEAM1];
 			this.indexEffect = 0;
 			this.team1Request = new List<GenerateRequest>();
 			this.team2Request = new List<GenerateRequest>();
@@ -77,8 +77,8 @@ namespace ixranex.common
 			if (this.blockTime == 1) {
 				// Block 1 only generates kings; no removal, skill or turn logic runs in that
 				// block.
-				this.team[0].genKing();
-				this.team[1].genKing();
+				this.team[TEAM1].genKing();
+				this.team[TEAM2].genKing();
 			}
 			// from block 2
 			else {
@@ -113,8 +113,8 @@ namespace ixranex.common
          */
 		internal virtual void checkBattleEffect()
 		{
-			team[0].checkBattleEffect(blockTime);
-			team[1].checkBattleEffect(blockTime);
+			team[TEAM1].checkBattleEffect(blockTime);
+			team[TEAM2].checkBattleEffect(blockTime);
 		}
 
 		/**
@@ -152,13 +152,13 @@ namespace ixranex.common
 			// 1 is damage, 2 is buff and 3 is a special effect; other ids are ignored.
 			switch (effect.EffectId)
 			{
-				case 1:
+				case SkillEffect.EFFECT_DAMAGE:
 					this.processDamageEffect(output, effect);
 					break;
-				case 2:
+				case SkillEffect.EFFECT_POINT:
 					this.processBuffEffect(output, effect);
 					break;
-				case 3:
+				case SkillEffect.EFFECT_SPECIAL:
 					this.processSpecialEffect(output, effect);
 					break;
 			}
@@ -174,7 +174,7 @@ namespace ixranex.common
 		            // Only area target 3, the enemy team, is handled for special effects.
 		            switch (effect.Area.target)
 		            {
-		                case 3:
+		                case SkillEffect.TARGET_ENEMY:
 		                    output.FromHero.oppTeam.processSpecialAreaEffect(output, effect, blockTime);
 		                    break;
 		            }
@@ -213,11 +213,11 @@ namespace ixranex.common
 		            switch (effect.Area.target)
 		            {
 		                // mang ve team dich
-		                case 3:
+		                case SkillEffect.TARGET_ENEMY:
 		                    output.FromHero.oppTeam.processBuffAreaEffect(output, effect, blockTime);
 		                    break;
 		                // mang ve ban than
-                        case 2:
+                        case SkillEffect.TARGET_ALLY:
 		                    output.FromHero.myTeam.processBuffAreaEffect(output, effect, blockTime);
 		                    break;
 		            }
@@ -232,32 +232,32 @@ namespace ixranex.common
 
 		internal virtual void updateTarget()
 		{
-			team[0].updateTarget(blockTime);
-			team[1].updateTarget(blockTime);
+			team[TEAM1].updateTarget(blockTime);
+			team[TEAM2].updateTarget(blockTime);
 		}
 
 		internal virtual void checkGenerateReq()
 		{
-			team[0].checkGenerateReq(blockTime);
-			team[1].checkGenerateReq(blockTime);
+			team[TEAM1].checkGenerateReq(blockTime);
+			team[TEAM2].checkGenerateReq(blockTime);
 		}
 
 		internal virtual void removeDeadHero()
 		{
-			team[0].removeDeadHero(blockTime);
-			team[1].removeDeadHero(blockTime);
+			team[TEAM1].removeDeadHero(blockTime);
+			team[TEAM2].removeDeadHero(blockTime);
 		}
 
 		internal virtual void checkHeroOutputSkill()
 		{
-			team[0].checkHeroOutputSkill(blockTime);
-			team[1].checkHeroOutputSkill(blockTime);
+			team[TEAM1].checkHeroOutputSkill(blockTime);
+			team[TEAM2].checkHeroOutputSkill(blockTime);
 		}
 
 		internal virtual void doHeroSummon()
 		{
-            this.team[0].doSummonSkill(this.blockTime);
-            this.team[1].doSummonSkill(this.blockTime);			
+            this.team[TEAM1].doSummonSkill(this.blockTime);
+            this.team[TEAM2].doSummonSkill(this.blockTime);			
 		}
 
 		/**
@@ -265,8 +265,8 @@ namespace ixranex.common
 		 */
 		internal virtual void doYourTurn()
 		{
-			team[0].doYourTurn(blockTime);
-			team[1].doYourTurn(blockTime);
+			team[TEAM1].doYourTurn(blockTime);
+			team[TEAM2].doYourTurn(blockTime);
 		}
 
 		/******************
@@ -277,28 +277,28 @@ namespace ixranex.common
 			get
 			{
 				IList<HeroAction> aHeroAction = new List<HeroAction>();
-				team[0].getListHeroAction(aHeroAction);
-				team[1].getListHeroAction(aHeroAction);
+				team[TEAM1].getListHeroAction(aHeroAction);
+				team[TEAM2].getListHeroAction(aHeroAction);
 				return aHeroAction;
 			}
 		}
 
 		internal virtual void resetState()
 		{
-			team[0].resetState(blockTime);
-			team[1].resetState(blockTime);
+			team[TEAM1].resetState(blockTime);
+			team[TEAM2].resetState(blockTime);
 		}
 
 		internal virtual void updateBattleInfor()
 		{
 			// Only team 1's battle info is updated.
-			team[0].updateBattleInfor(blockTime);
+			team[TEAM1].updateBattleInfor(blockTime);
 		}
 
 		internal virtual void generateKing()
 		{
-            team[0].generateKing(blockTime, ixranex.common.objects.HeroSummonAction.DEPLOY);
-            team[1].generateKing(blockTime, ixranex.common.objects.HeroSummonAction.DEPLOY);            
+            team[TEAM1].generateKing(blockTime, ixranex.common.objects.HeroSummonAction.DEPLOY);
+            team[TEAM2].generateKing(blockTime, ixranex.common.objects.HeroSummonAction.DEPLOY);            
 		}
 
 		public virtual void requestGenUnit(bool team1, int unitId, float posX, float posY)
@@ -343,11 +343,11 @@ namespace ixranex.common
 		    set { this.timeStart = value; }
 		}
 
-	    public virtual TeamBattle getTeam (bool team1) { return this.team[team1 ? 0 : 1]; }
+	    public virtual TeamBattle getTeam (bool team1) { return this.team[team1 ? TEAM1 : TEAM2]; }
 
-		public virtual TeamBattle Team1 { get { return team[0]; } }
+		public virtual TeamBattle Team1 { get { return team[TEAM1]; } }
 
-		public virtual TeamBattle Team2 { get { return team[1]; } }
+		public virtual TeamBattle Team2 { get { return team[TEAM2]; } }
 
 		public virtual List<GenerateRequest> Team1Request {
             get { return team1Request; }
