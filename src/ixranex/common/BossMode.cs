@@ -9,7 +9,7 @@ namespace ixranex.common
         /// </summary>
         public BossMode(float revivePercent)
         {
-            mode = 4;
+            mode = MODE_BOSS;
             reivePercent = revivePercent / 100;
             simulate = new Simulate(this);
         }

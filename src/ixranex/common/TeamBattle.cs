@@ -99,7 +99,7 @@ namespace ixranex.common
 
         public virtual void doYourTurn(int blockTime)
         {
-            doSkill(10, blockTime, new float[0]);
+            doSkill(ActiveRequire.RL_ATTACK_TIMEINTERVAL, blockTime, new float[0]);
             foreach (HeroUnit unit in aUnit)
             {
                 unit.move(blockTime);

@@ -69,7 +69,7 @@ namespace ixranex.dependence
 					foreach(var eff in aSkill[i].getaEffect()){
 						// A skill effect with EffectId 3 and Type 6 supplies the hero id to
 						// summon. If several match, the last one wins.
-						if (eff.EffectId == 3 && eff.Type == 6) {
+						if (eff.EffectId == SkillEffect.EFFECT_SPECIAL && eff.Type == SkillEffect.SPECIAL_SUMMON) {
 							summonHeroId = eff.Index[0];
 						}
 					}

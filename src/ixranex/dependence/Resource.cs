@@ -78,7 +78,7 @@ namespace ixranex.dependence
 			switch (tUnit) {
 			case TypeAttack_Sky:
 				return new AirUnit ();				
-			case 3:
+			case TypeAttack_Both:
 				return new TowerUnit ();				
 			case TypeAttack_Ground:
 				return new GroundUnit ();				

@@ -12,7 +12,7 @@ namespace ixranex.common.objects
 
 		public UpdateTeamMana (int mana, int updateBlock)
 		{
-			this.actionId = 0;
+			this.actionId = UPDATE_TEAM_MANA;
 			this.mana = mana;
 			this.updateBlock = updateBlock;
 		}

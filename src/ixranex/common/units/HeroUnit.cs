@@ -145,9 +145,9 @@ namespace ixranex.common.units
                 // goes in front of the existing one. The last entry, the lowest requirement,
                 // becomes normalSkill. For example, thresholds 5 then 8 give the order [8, 5], and
                 // the skill with 5 is normal.
-                if (heroSkillBattle.ActiveRequire.Type == 10)
+                if (heroSkillBattle.ActiveRequire.Type == ActiveRequire.RL_ATTACK_TIMEINTERVAL)
                 {
-                    List<HeroSkillBattle> list = mSkills[10];
+                    List<HeroSkillBattle> list = mSkills[ActiveRequire.RL_ATTACK_TIMEINTERVAL];
 
                     bool added = false;
                     for (int j = 0; j < list.Count; j++)
