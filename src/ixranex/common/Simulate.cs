@@ -188,10 +188,9 @@ namespace ixranex.common
 
 		internal virtual void processDamageEffect(SkillOutput output, SkillEffect effect)
 		{
-		    HeroUnit heroPr = output.FromHero;
 		    // A caster whose point 2 is above 0 hits an area of the enemy team instead of its
 		    // single target.
-		    if (heroPr.getPoint(PointIndex.DAMAGE_RADIUS) > 0)
+		    if (output.FromHero.getPoint(PointIndex.DAMAGE_RADIUS) > 0)
 		    {
 		        output.FromHero.oppTeam.processDamageAreaEffect(output, effect, blockTime);
 		    }

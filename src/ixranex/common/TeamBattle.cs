@@ -74,7 +74,7 @@ namespace ixranex.common
         public virtual void genKing()
         {
             // The speed slot is filled with the team action id.
-            teamAction.addAction(new HeroSummonAction(theKing.Id, theKing.HeroId, theKing.getCurrentPoint(PointIndex.HP), theKing.getCurrentPoint(PointIndex.HP), (float)teamAction.id, theKing.pos.clone(), team1, HeroSummonAction.DEPLOY));
+            teamAction.addAction(new HeroSummonAction(theKing.Id, theKing.HeroId, theKing.getCurrentPoint(PointIndex.HP), theKing.getCurrentPoint(PointIndex.HP), teamAction.id, theKing.pos.clone(), team1, HeroSummonAction.DEPLOY));
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace ixranex.common
         /// </summary>
         public virtual void removeDeadHero(int blockTime)
         {
-            int i = 0, j;
+            int i = 0;
             for (; i < aUnit.Count; i++)
             {
                 HeroUnit unit = aUnit[i];

@@ -15,7 +15,7 @@ namespace ixranex.common.objects
 			actionId = ADD_SKILL_EFFECT;
 			this.effectId = effectId;
 			this.pos = pos;
-			this.blockEffect = (int) blockEffect;
+			this.blockEffect = blockEffect;
 		}
 
 		public override string ToString ()

@@ -112,7 +112,7 @@ namespace ixranex.common.units
 				heroAction.addAction(new SkillAction(skill.AnimationIndex, 1, targetPos.clone()));
 			}
 			
-			SkillOutput output = new SkillOutput(skill, (HeroUnit) this, targetUnit, targetPos, blockTime, @params);
+			SkillOutput output = new SkillOutput(skill, this, targetUnit, targetPos, blockTime, @params);
 			
 			// The SkillAction just added is the last queued action, so it receives the block when
 			// the effect lands.
@@ -333,7 +333,7 @@ namespace ixranex.common.units
 				case SkillEffect.SPECIAL_STUN :
 				case SkillEffect.SPECIAL_SILENT :
 					// stun - silent
-					if (!blockEffect && (float) simulate.nextRandom() <= effect.Point[lvl])
+					if (!blockEffect && simulate.nextRandom() <= effect.Point[lvl])
 					{
 						if (effect.Type == SkillEffect.SPECIAL_STUN)
 						{
@@ -380,8 +380,7 @@ namespace ixranex.common.units
 					
 					// A revived unit gets a fresh id, so references keyed on the old id no longer
 					// match it.
-					int newHeroId = simulate.ranUtil.nextHeroId();
-					id = newHeroId;
+					id = simulate.ranUtil.nextHeroId();
 					status = HERO_STATUS_ALIVE;
 				}
 			}
