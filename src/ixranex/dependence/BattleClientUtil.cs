@@ -23,18 +23,17 @@ namespace ixranex.dependence
 		{
 			// Only mode 0 is handled and gives an EpisodeMode; any other mode returns null, so
 			// callers must check the result.
-			int mode = battleProto.mode;
-			if (mode == 0) {
-				EpisodeMode mode1 = new EpisodeMode ();
+			if (battleProto.mode == DefaultMode.MODE_EPISODE) {
+				EpisodeMode mode = new EpisodeMode ();
 				// Random values are queued before the teams are set so the mode's random stream
 				// starts where the server's did.
-				addModeRandom (mode1, battleProto.random);
+				addModeRandom (mode, battleProto.random);
 				// aTeam[0] is always the first team and aTeam[1] the second; a proto with fewer
 				// than two teams throws here.
-				mode1.setTeam (getListAUnit (battleProto.aTeam [0].aHero), true);
-				mode1.setTeam (getListAUnit (battleProto.aTeam [1].aHero), false);
-				mode1.setKing (getKing (battleProto.aTeam [0].uLevel), getKing (battleProto.aTeam [1].uLevel));
-				return mode1;
+				mode.setTeam (getListAUnit (battleProto.aTeam [0].aHero), true);
+				mode.setTeam (getListAUnit (battleProto.aTeam [1].aHero), false);
+				mode.setKing (getKing (battleProto.aTeam [0].uLevel), getKing (battleProto.aTeam [1].uLevel));
+				return mode;
 			}
 			return null;
 		}

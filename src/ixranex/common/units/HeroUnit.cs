@@ -568,17 +568,17 @@ namespace ixranex.common.units
         }
 
         /// <summary>
-        /// Despite the name, allyArr is the opposing team's unit list. Stat 6 picks which targets
+        /// Stat 6 picks which targets
         /// count: 1 means any unit, 2 means any unit whose Tunit is not 2, and 3 means only units
         /// whose Tunit is 3.
         /// </summary>
         public virtual void updateTarget(int blockTime)
         {
-            List<HeroUnit> allyArr = oppTeam.getaUnit();
+            List<HeroUnit> enemyUnits = oppTeam.getaUnit();
             HeroUnit heroUnit = null;
             // A start of 1000 means units farther away than that are never picked.
             float nearestDistance = 1000f;
-            foreach (HeroUnit h in allyArr)
+            foreach (HeroUnit h in enemyUnits)
             {
                 if (h.getCurrentPoint(PointIndex.HP) > 0)
                 {
