@@ -112,7 +112,7 @@ public class BattleScene : ADownload {
 
     public void processBattle() {
         // Steps a fixed 0.02 per frame, regardless of frame time.
-        timeGame -= 0.02f;
+        timeGame -= BattleConfig.blockInSecond;
         txtPoint.text = "" + pointMe;
         List<HeroAction> lstAction = (List<HeroAction>)this.mode.nextBattleState();
         List<int> callUnit = new List<int>();
@@ -188,7 +188,7 @@ public class BattleScene : ADownload {
     public void showCardBattle() {
         for (int i = 0; i < btnUnit.Length; i++) {
             HeroEntity hero = Resource.getHeroEntity(lstCard[i].Value);
-            btnUnit[i].GetComponentInChildren<Text>().text = "" + hero.point[0];
+            btnUnit[i].GetComponentInChildren<Text>().text = "" + hero.point[PointIndex.MANA_COST];
             btnUnit[i].GetComponent<Image>().sprite = Util.createSpriteIconHero(lstCard[i].Value);
         }
     }

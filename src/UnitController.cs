@@ -70,7 +70,7 @@ public class UnitController : MonoBehaviour
 			if (ggmove == null) {
 				ggmove = prefab.AddComponent<GGMoving> ();
 			}
-			ggmove.initData (to.transform.position, new Vector2 (addSkill.pos.x, addSkill.pos.y), addSkill.blockEffect * 0.02f);
+			ggmove.initData (to.transform.position, new Vector2 (addSkill.pos.x, addSkill.pos.y), addSkill.blockEffect * BattleConfig.blockInSecond);
 		} else if (skill.StartsWith ("Magic") || skill.StartsWith ("Hit")) {
 			prefab.transform.localScale = new Vector3 (scaleX, 1, 1);
 			prefab.transform.position = new Vector3 (addSkill.pos.x, addSkill.pos.y);
@@ -110,9 +110,9 @@ public class UnitController : MonoBehaviour
 		}
 		// Only point index 1 (hp) and 8 (move speed) change local state. Other indexes only
 		// trigger the hit prefab.
-		if (buffPoint.pointIndex == 1) {
+		if (buffPoint.pointIndex == PointIndex.HP) {
 			currentHp = buffPoint.currentPoint;
-		} else if (buffPoint.pointIndex == 8) {
+		} else if (buffPoint.pointIndex == PointIndex.MOVE_SPEED) {
 			moveSpeed = buffPoint.currentPoint;
 		}
 
@@ -193,10 +193,10 @@ public class UnitController : MonoBehaviour
 
 		//coillider
 		PolygonCollider2D col = transform.FindChild ("RangeAtk").GetComponent<PolygonCollider2D> ();
-		Debug.Log (Resource.getHeroEntity (summon.heroId).point [7]);
+		Debug.Log (Resource.getHeroEntity (summon.heroId).point [PointIndex.RANGE]);
 		// Point index 7 of the hero entity is used as the attack range radius. The body collider
 		// uses a fixed radius of 0.4.
-		initCollider (col, Resource.getHeroEntity (summon.heroId).point [7]);
+		initCollider (col, Resource.getHeroEntity (summon.heroId).point [PointIndex.RANGE]);
 		PolygonCollider2D collider = transform.FindChild ("Body").GetComponent<PolygonCollider2D> ();
 		initCollider (collider, .4f);
 	}
