@@ -57,17 +57,17 @@ public class BattleScene : ADownload {
 
     /// <summary>
     /// totalRes must equal the number of instances spawned: 2 for key 1 plus 3 each for keys 2..5,
-    /// giving 14. If the loop changes, tt must change with it or loading never finishes.
+    /// giving 14. If the loop changes, total must change with it or loading never finishes.
     /// </summary>
     public void preLoadResources() {
-        int tt = 2;
+        int total = 2;
         StartCoroutine(addObjPool(1, 2));
         for (int i = 2; i < 6; i++) {
             HeroEntity hero = Resource.getHeroEntity(i);
             StartCoroutine(addObjPool(i, 3));
-            tt += 3;
+            total += 3;
         }
-        loadingBattle.totalRes = tt;
+        loadingBattle.totalRes = total;
     }
 
     public GameObject getCurrentUnit() {
@@ -158,8 +158,8 @@ public class BattleScene : ADownload {
                         this.dictHero[unitId].hit(beAttack);
                         break;
                     case ConstActionId.SKILL:
-                        SkillAction sa = (SkillAction)aAction;
-                        this.dictHero[unitId].doAction(sa);
+                        SkillAction skill = (SkillAction)aAction;
+                        this.dictHero[unitId].doAction(skill);
                         break;
                     case ConstActionId.BUFF_POINT:
                         BuffPointAction buffPoint = (BuffPointAction)aAction;
@@ -173,7 +173,7 @@ public class BattleScene : ADownload {
                         UpdateSkillAction updateSkill = (UpdateSkillAction)aAction;
                         break;
                     case ConstActionId.SPECIAL_EFFECT:
-                        BeSpecialEffect bse = (BeSpecialEffect)aAction;
+                        BeSpecialEffect specialEffect = (BeSpecialEffect)aAction;
                         break;
                     default:
                         break;
@@ -245,8 +245,8 @@ public class BattleScene : ADownload {
     /// one is not deactivated, so it stays in use until something turns it off.
     /// </summary>
     public GameObject getObjPool(int key) {
-        GameObject btn = null;
-        string keyPool = this.getPrefabName(key);
+        GameObject go = null;
+        string prefabs = this.getPrefabName(key);
         List<GameObject> lstPoolTmp = null;
         if(!this.lstPool.ContainsKey(key)) {
             lstPoolTmp = new List<GameObject>();
@@ -261,14 +261,14 @@ public class BattleScene : ADownload {
             }
         }
 
-        if (btn == null) {
-            Object resource = Resources.Load(keyPool);
-            btn = (GameObject)GameObject.Instantiate(resource);
-            btn.transform.localScale = Vector3.one;
-            lstPoolTmp.Add(btn);
+        if (go == null) {
+            Object resource = Resources.Load(prefabs);
+            go = (GameObject)GameObject.Instantiate(resource);
+            go.transform.localScale = Vector3.one;
+            lstPoolTmp.Add(go);
         }
 
-        return btn;
+        return go;
     }
 
     /// <summary>
@@ -298,7 +298,7 @@ public class BattleScene : ADownload {
             lstPool.Add(key, lstPoolTmp);
         } else
             lstPoolTmp = lstPool[key];
-        Object asset = (Object)Resources.Load(prefabs);
+        Object asset = Resources.Load(prefabs);
         for(int i = 0; i < count; i++) {
             GameObject go = (GameObject)GameObject.Instantiate(asset);
             go.transform.localScale = Vector3.one;
