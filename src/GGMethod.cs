@@ -59,8 +59,7 @@ public class GGMethod
 	{
 		MemoryStream mstream = new MemoryStream (data);
 		PbMethodSerializer method = new PbMethodSerializer ();
-		T msg = (T)method.Deserialize (mstream, null, typeof(T));		
-		return msg;
+		return (T)method.Deserialize (mstream, null, typeof(T));
 	}
 
 	public void sendCommonVector (int actionId, CommonVector common, ADownload handler)

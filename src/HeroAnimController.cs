@@ -104,8 +104,7 @@ public class HeroAnimController : MonoBehaviour
 	public Bone getBoneRange ()
 	{
 		// Returns null when the skeleton has no bone named "AttackRange".
-		Bone bone = this.skeletonAnim.skeleton.FindBone ("AttackRange");
-		return bone;
+		return this.skeletonAnim.skeleton.FindBone ("AttackRange");
 	}
 
 	public float Alpha {

@@ -91,8 +91,7 @@ public class UnitController : MonoBehaviour
 	/// plays "Skill_n".
 	/// </summary>
 	public void doAction(SkillAction skill){
-		int currentAnimation = skill.animationIndex;
-		if(currentAnimation < 0){
+		if(skill.animationIndex < 0){
 			return;
 		}
 		rotationHero (skill.pos.x);
