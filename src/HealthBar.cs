@@ -4,8 +4,8 @@ using weldarel.util;
 public class HealthBar : MonoBehaviour {
 	public SpriteRenderer processHpUI;	
 
-	public void initData(bool teamId){
-		if (teamId) {
+	public void initData(bool team1){
+		if (team1) {
 			processHpUI.sprite = Util.createSprite("Images/BattleScene/health");
 
 		} else {
@@ -14,7 +14,7 @@ public class HealthBar : MonoBehaviour {
 		}
 	}
 
-	public void updateProcessHP(Vector3 worldPoint, float percentHp = 1){
+	public void updateProcessHP(Vector3 scale, float percentHp = 1){
 		// The bar is shown only while partly damaged and hidden at zero; at exactly full health
 		// its visibility is left as it is.
 		if (percentHp > 0 && percentHp < 1) {
@@ -22,9 +22,9 @@ public class HealthBar : MonoBehaviour {
 		} else if(percentHp == 0){
 			gameObject.SetActive (false);
 		}
-		// The sign of worldPoint.x mirrors the bar to match the unit's flipped scale, keeping its
+		// The sign of scale.x mirrors the bar to match the unit's flipped scale, keeping its
 		// size.
-		transform.localScale = new Vector3(worldPoint.x*Mathf.Abs(transform.localScale.x), 1, 1);
+		transform.localScale = new Vector3(scale.x*Mathf.Abs(transform.localScale.x), 1, 1);
 		processHpUI.transform.localScale = new Vector3(percentHp, 1, 1);
 	}
 
