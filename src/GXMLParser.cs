@@ -209,12 +209,12 @@ public class GXMLParser
 		string str = LoadDatabase("exp");
 		JSONNode node = JSON.Parse(str);
 		
-		JSONArray regions = node ["user_exp"].AsArray;
+		JSONArray expArr = node ["user_exp"].AsArray;
 		Dictionary<int,long> dict = new Dictionary<int,long>();
-		for (int j = 0; j < regions.Count; j++)
+		for (int j = 0; j < expArr.Count; j++)
 		{
 			// The key is the array position, so level numbering starts at 0.
-			dict.Add(j, regions[j].AsLong);
+			dict.Add(j, expArr[j].AsLong);
 		}
 		
 		return dict;
@@ -225,11 +225,11 @@ public class GXMLParser
 			string str = LoadDatabase("exp");
 			JSONNode node = JSON.Parse(str);
 			
-			JSONArray regions = node ["hero_exp"].AsArray;
+			JSONArray expArr = node ["hero_exp"].AsArray;
 			Dictionary<int,long> dict = new Dictionary<int,long>();
-			for (int j = 0; j < regions.Count; j++)
+			for (int j = 0; j < expArr.Count; j++)
 			{
-				dict.Add(j, regions[j].AsLong);
+				dict.Add(j, expArr[j].AsLong);
 			}
 			
 			return dict;
