@@ -458,22 +458,22 @@ public int sizeUnit = 1;
 		float ag = 45;
 		int res = 41;
 
-		float c = 0;
-		float d = 0; // this will be the line length
+		float x = 0;
+		float y = 0;
 		float Rad = range;
 
 		// y is scaled by cos 45 degrees, so the shape is an ellipse squashed vertically to about
 		// 0.707 of the radius.
-		float c2 = Rad * Mathf.Cos(0.0174532925f * ag);
+		float radiusY = Rad * Mathf.Cos(Mathf.Deg2Rad * ag);
 
 		List<Vector3> lst = new List<Vector3>();
 
 		for (int i = 0; i < res+1; i++)
 		{
-			c = Mathf.Sin(0.0174532925f * ag) * Rad;
-			d = Mathf.Cos(0.0174532925f * ag) * c2;
+			x = Mathf.Sin(Mathf.Deg2Rad * ag) * Rad;
+			y = Mathf.Cos(Mathf.Deg2Rad * ag) * radiusY;
 
-			lst.Add(new Vector3(c,d));
+			lst.Add(new Vector3(x,y));
 			ag = ag + 360.0f / res;
 		}
 		return lst;
