@@ -46,12 +46,12 @@ public class Soldier : Unit
         currentStatus = string.Empty;
         // Starting the attack timer at its full period lets the first attack fire as soon as the
         // unit is in range.
-        tmp = time;
+        tmpAttack = time;
         pathFinding = GetComponent<GGPathfinding>();
         defShader = Shader.Find("Spine/Skeleton");
     }
 
-    private float tmp;
+    private float tmpAttack;
     private float tmpTimeShow;
     private float tmpDelayAttack;
     private float tmpRefesh;
@@ -373,7 +373,7 @@ public class Soldier : Unit
             PlayAnimation("Idle", 1, false);
         }
 
-        tmp = time;
+        tmpAttack = time;
         tmpDelayAttack = 0;
         tmpTimeShow = 0;
         lstEffect.Clear();
@@ -387,7 +387,7 @@ public class Soldier : Unit
         aniUnit.Alpha = 1f;
         aniUnit.AnimationNameNew("Idle", true);
         transform.position = new Vector3(-10000, 0);
-        tmp = time;
+        tmpAttack = time;
         tmpDelayAttack = 0;
         tmpTimeShow = 0;
         Invoke("waitClear", 1);
@@ -400,11 +400,11 @@ public class Soldier : Unit
 
     public void focusTargetNear()
     {
-        Unit data = gameControll.getUnitNearest(!team1, this.data, null);
+        Unit target = gameControll.getUnitNearest(!team1, this.data, null);
 
-        if (data != null)
+        if (target != null)
         {
-            if (transform.position.x < data.transform.position.x)
+            if (transform.position.x < target.transform.position.x)
             {
                 transform.localScale = new Vector3(-1, 1, 1);
             }
@@ -431,7 +431,7 @@ public class Soldier : Unit
             if (isHealer)
                 damageImpact.damage = -damage;
             else
-                damageImpact.damage = damage; ;
+                damageImpact.damage = damage;
 
             damageImpact.data = unitNear;
             gameControll.lstAction.Add(damageImpact);
@@ -518,10 +518,10 @@ public class Soldier : Unit
     {
         if (unitNear != null && !lockTarget)
         {
-            float distance1 = Vector3.Distance(unitNear.transform.position, transform.position);
-            float distance2 = Vector3.Distance(ping.transform.position, transform.position);
+            float distanceTarget = Vector3.Distance(unitNear.transform.position, transform.position);
+            float distancePing = Vector3.Distance(ping.transform.position, transform.position);
 
-            if (unitNear != ping && gameControll.checkTarget(this.unitTarget, ping.unitType) && distance1 > distance2)
+            if (unitNear != ping && gameControll.checkTarget(this.unitTarget, ping.unitType) && distanceTarget > distancePing)
             {
                 unitNear = null;
             }
@@ -627,17 +627,17 @@ public class Soldier : Unit
                     lastNode.worldPosition = transform.position;
                 }
 
-                tmp += Time.deltaTime;
+                tmpAttack += Time.deltaTime;
 
-                bool bBusterBool = Util.checkCollider(unitNear.transform.position + unitNear.offsetBody, unitNear.rangeBody, transform.position + offsetBody, rangeFocus);
+                bool inRange = Util.checkCollider(unitNear.transform.position + unitNear.offsetBody, unitNear.rangeBody, transform.position + offsetBody, rangeFocus);
 
                 // Attacks happen only when the unit is in range and sitting exactly on its node,
                 // never while moving between nodes.
-                if (bBusterBool && transform.position == lastNode.worldPosition)
+                if (inRange && transform.position == lastNode.worldPosition)
                 {
-                    if (tmp >= time)
+                    if (tmpAttack >= time)
                     {
-                        tmp = 0;
+                        tmpAttack = 0;
                         
                         if (invisible)
                         {
@@ -716,13 +716,13 @@ public class Soldier : Unit
         if (sizeUnit == 2)
             speedNew *= 3;
         float step = this.speed * Time.deltaTime * speedNew; // calculate distance to move
-        Vector3 vv = Vector3.MoveTowards(transform.position, pos, step);
-        Node r = gameControll.getNodeFromPosition(this);
-        r.worldPosition = vv;
+        Vector3 nextPos = Vector3.MoveTowards(transform.position, pos, step);
+        Node node = gameControll.getNodeFromPosition(this);
+        node.worldPosition = nextPos;
         // Check row if node is exits return node
-        if (r.walkable || (r.gridX == lastNode.gridX && r.gridY == lastNode.gridY))
+        if (node.walkable || (node.gridX == lastNode.gridX && node.gridY == lastNode.gridY))
         {
-            return r;
+            return node;
         }
         else
         {
@@ -774,11 +774,10 @@ public class Soldier : Unit
     // move to node
     public void moveToPos(Vector3 pos)
     {
-        Vector3 tmp = pos;
-        if (tmp != transform.position)
+        if (pos != transform.position)
         {
             float step = this.speed * Time.deltaTime; // calculate distance to move
-            transform.position = Vector3.MoveTowards(transform.position, tmp, step);
+            transform.position = Vector3.MoveTowards(transform.position, pos, step);
 
             if (transform.position.x < pos.x)
             {
