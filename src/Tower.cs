@@ -151,16 +151,16 @@ public class Tower : Unit {
 	public void processUnitNear() {
 		if (unitNear != null) {
 			if (minRange > 0) {
-				bool check2 = Util.checkCollider(unitNear.transform.position + unitNear.offsetBody, unitNear.rangeBody, 
+				bool inMinRange = Util.checkCollider(unitNear.transform.position + unitNear.offsetBody, unitNear.rangeBody, 
 					transform.position + offsetBody, minRange);
-				if (check2) {
+				if (inMinRange) {
 					unitNear = null;
 				}
 			}
 			if (unitNear != null) {
-				bool check = Util.checkCollider(unitNear.transform.position + unitNear.offsetBody, unitNear.rangeBody, 
+				bool inRange = Util.checkCollider(unitNear.transform.position + unitNear.offsetBody, unitNear.rangeBody, 
 					transform.position + offsetBody, rangeFocus);
-				if (!check) {
+				if (!inRange) {
 					unitNear = null;
 				}
 			}

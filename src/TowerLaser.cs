@@ -73,16 +73,16 @@ public class TowerLaser : Tower {
 	public void processUnitNear() {
 		if (unitNear != null) {
 			if (minRange > 0) {
-				bool check2 = Util.checkCollider(unitNear.transform.position + unitNear.offsetBody, unitNear.rangeBody, 
+				bool inMinRange = Util.checkCollider(unitNear.transform.position + unitNear.offsetBody, unitNear.rangeBody, 
 					transform.position + offsetBody, minRange);
-				if (check2) {
+				if (inMinRange) {
 					unitNear = null;
 				}
 			}
 			if (unitNear != null) {
-				bool check = Util.checkCollider(unitNear.transform.position + unitNear.offsetBody, unitNear.rangeBody, 
+				bool inRange = Util.checkCollider(unitNear.transform.position + unitNear.offsetBody, unitNear.rangeBody, 
 				                                       transform.position + offsetBody, rangeFocus);
-				if (!check) {
+				if (!inRange) {
 					unitNear = null;
 				}
 			}
@@ -120,8 +120,6 @@ public class TowerLaser : Tower {
 						damage = damages[i];
 					}
 				}
-				// This call passes one argument, but the Lighting.initTarget shown takes two, so
-				// laser must be another type.
 				laser.initTarget(unitNear.getHitPos().transform.position );
 				ani.AnimationName = "Attack";
 				if (GGSoundManager.getInstance().isSFXOn == 1) {

@@ -23,7 +23,7 @@ public class TowerLighting : Tower {
 			action1.time = 0;
 			gameControll.lstAction.Add (action1);
 			Unit[] lstUnit = gameControll.getUnit (!team1);
-			Unit tmpUnit = unitNear;
+			Unit lastHit = unitNear;
 			// Orders enemy units by distance to the tower, nearest first.
 			for (int i = 0; i < lstUnit.Length - 1; i ++) {
 				for (int j = i+1; j < lstUnit.Length; j ++) {
@@ -40,16 +40,16 @@ public class TowerLighting : Tower {
 			for (int i = 0; i < lstUnit.Length; i ++) {
 				// Each hop starts from the last unit hit and needs a unit within disLink of it;
 				// extra hops beyond the laser count are counted but skipped.
-				if (lstUnit[i] != tmpUnit) {
-					float lenght = Vector3.Distance (tmpUnit.transform.position, lstUnit [i].transform.position);
+				if (lstUnit[i] != lastHit) {
+					float lenght = Vector3.Distance (lastHit.transform.position, lstUnit [i].transform.position);
 					if (lenght <= disLink) {
 						if (count < laser.Length) {
-							laser[count].transform.position = tmpUnit.getHitPos().transform.position;
+							laser[count].transform.position = lastHit.getHitPos().transform.position;
 							laser[count].initTarget(lstUnit[i].getHitPos().transform.position, 0.2f);
-							tmpUnit = lstUnit[i];
+							lastHit = lstUnit[i];
 							GGDamageTarget action = new GGDamageTarget ();
 							action.damage = damage;
-							action.data = tmpUnit;
+							action.data = lastHit;
 							action.time = 0;
 							gameControll.lstAction.Add (action);
 						}

@@ -142,10 +142,10 @@ public class TowerSoldier : Tower
                         for (int i = listUnit.Count; i < count; i++)
                         {
 
-                            Transform tmp = getDefPos();
+                            Transform freePos = getDefPos();
                             Soldier hero = (Soldier)gameControll.initPlayer(team1, heroId, summonPos.position, level);
                             hero.defensePos = true;
-                            hero.posDefense = tmp.position;
+                            hero.posDefense = freePos.position;
                             listUnit.Add(hero);
                         }
                         // After the first wave the interval switches from timeDeployedFirst to
