@@ -101,35 +101,35 @@ public class Spell : Unit
         List<Unit> lstUnit = gameController.getUnitsInbound(team1,transform.position.x, transform.position.y, rangeFocus, unitTarget);
         for (int i = 0; i < lstUnit.Count; i++)
         {
-            GGDamageTarget ggD = new GGDamageTarget();
-            ggD.damage = this.damage;
-            ggD.data = lstUnit[i];
+            GGDamageTarget action = new GGDamageTarget();
+            action.damage = this.damage;
+            action.data = lstUnit[i];
             // Only these effect types get a matching effect; any other type keeps the default
             // Effect.
             if (effectId == Effect.EffectType.RemovePoison)
             {
                 Effect effect = new Effect();
                 effect.effectId = Effect.EffectType.RemovePoison;
-                ggD.effect = effect;
+                action.effect = effect;
             }
             else if (effectId == Effect.EffectType.Freeze)
             {
                 EffectFreeze effect = new EffectFreeze();
                 effect.timeFreeze = this.timeEffect;
-                ggD.effect = effect;
+                action.effect = effect;
             }
             else if (effectId == Effect.EffectType.Immortal)
             {
                 EffectImmortal effect = new EffectImmortal();
                 effect.timeImmortal = this.timeEffect;
-                ggD.effect = effect;
+                action.effect = effect;
             }
             else if (effectId == Effect.EffectType.Invisible)
             {
                 EffectInvisible effect = new EffectInvisible();
-                ggD.effect = effect;
+                action.effect = effect;
             }
-            gameController.lstAction.Add(ggD);
+            gameController.lstAction.Add(action);
         }
 
     }

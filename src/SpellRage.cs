@@ -32,31 +32,31 @@ public class SpellRage : Spell {
 		BattleGame game = GameObject.Find("Game").GetComponent<BattleGame>();
 		List<Unit> lst = game.getUnitsInbound(this.team1, transform.position.x, transform.position.y, rangeFocus, unitTarget);
 		for (int i = 0; i < lst.Count; i ++) {
-			GGDamageTarget a = new GGDamageTarget();
+			GGDamageTarget action = new GGDamageTarget();
 			// The damage is negated, which turns the hit into a heal.
-			a.damage = - damage;
-			a.data = lst[i];
+			action.damage = - damage;
+			action.data = lst[i];
 			// Rage and Haste carry the same buff values and differ only by effect id; any other
 			// effect id sends only the heal.
 			if (effectId == Effect.EffectType.Rage) {
-				EffectRage b = new EffectRage();
-				b.effectId = Effect.EffectType.Rage;
-				b.timeRage = timeBoots;
-				b.percentDamage = percentAtk;
-				b.percentSpeedMove = percentSpeed;
-				b.percentSpeedAtk = percentSpeedAtk;
-				a.effect = b;
+				EffectRage effect = new EffectRage();
+				effect.effectId = Effect.EffectType.Rage;
+				effect.timeRage = timeBoots;
+				effect.percentDamage = percentAtk;
+				effect.percentSpeedMove = percentSpeed;
+				effect.percentSpeedAtk = percentSpeedAtk;
+				action.effect = effect;
 			} else if (effectId == Effect.EffectType.Haste) {
-				EffectRage b = new EffectRage();
-				b.effectId = Effect.EffectType.Haste;
-				b.timeRage = timeBoots;
-				b.percentDamage = percentAtk;
-				b.percentSpeedMove = percentSpeed;
-				b.percentSpeedAtk = percentSpeedAtk;
-				a.effect = b;
+				EffectRage effect = new EffectRage();
+				effect.effectId = Effect.EffectType.Haste;
+				effect.timeRage = timeBoots;
+				effect.percentDamage = percentAtk;
+				effect.percentSpeedMove = percentSpeed;
+				effect.percentSpeedAtk = percentSpeedAtk;
+				action.effect = effect;
 			}
 
-			game.lstAction.Add(a);
+			game.lstAction.Add(action);
 		}
 	}
 }

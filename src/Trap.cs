@@ -113,13 +113,13 @@ public class Trap : Unit
 
                         // The hit is queued on the game controller as an area action rather than
                         // applied directly.
-                        GGDamageRadius a = new GGDamageRadius();
-                        a.damage = damage;
-                        a.pos = transform.position;
-                        a.damgeRadius = damageRadius;
-                        a.time = waitAttack;
-                        a.team1 = team1;
-                        a.unitTarget = unitTarget;
+                        GGDamageRadius action = new GGDamageRadius();
+                        action.damage = damage;
+                        action.pos = transform.position;
+                        action.damgeRadius = damageRadius;
+                        action.time = waitAttack;
+                        action.team1 = team1;
+                        action.unitTarget = unitTarget;
 
                         // A poison trap ticks its full damage once per attack interval.
                         if(effectId == Effect.EffectType.Poison)
@@ -127,10 +127,10 @@ public class Trap : Unit
                             EffectPoison effect = new EffectPoison();
                             effect.damage = damage;
                             effect.timePer = waitAttack;
-                            a.effect = effect;
+                            action.effect = effect;
                         }
 
-                        gameControll.lstAction.Add(a);
+                        gameControll.lstAction.Add(action);
                     }
                 }
 
