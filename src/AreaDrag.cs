@@ -26,7 +26,6 @@ public class AreaDrag : MonoBehaviour,IDragHandler,IPointerDownHandler,IPointerU
 				Vector3 pos=Input.mousePosition;
 				pos=Camera.main.ScreenToWorldPoint(pos);
 				pos.z=0;
-				int index=gameController.currentUnit;
 				// The drag preview is hidden and the selected unit is deployed at the drop point.
 				clone.SetActive(false);
 				clone=null;
@@ -48,8 +47,6 @@ public class AreaDrag : MonoBehaviour,IDragHandler,IPointerDownHandler,IPointerU
 		Vector3 pos=Input.mousePosition;
 		pos=Camera.main.ScreenToWorldPoint(pos);
 		pos.z=0;
-
-		int index=gameController.currentUnit;
 
 		clone=gameController.getCurrentUnit();	
 		clone.transform.position=pos;

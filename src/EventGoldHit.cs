@@ -10,7 +10,7 @@ public class EventGoldHit : MonoBehaviour {
 		// health 70 logs 1.2.
 		if (lastHealth == 0)
 			lastHealth = mUnit.maxHp;
-		float healthPoint = mUnit.maxHp / (float)point;
+		float healthPoint = mUnit.maxHp / point;
 		float damage = (lastHealth - mUnit.health);
 		if (damage > healthPoint) {
 			Debug.Log ("" + (damage / healthPoint));

@@ -69,19 +69,19 @@ public class GGArrow : MonoBehaviour
     public Quaternion getRotation(Vector3 pointFrom, Vector3 pointTo)
     {
         Vector3 direction = pointTo - pointFrom;
-        Vector3 vt2;
+        Vector3 axis;
         if (direction.x <= 0)
         {
-            vt2 = new Vector3(-1, 0);
+            axis = new Vector3(-1, 0);
             transform.localScale = new Vector3(-1, 1, 1);
         }
         else
         {
             transform.localScale = new Vector3(1, 1, 1);
-            vt2 = new Vector3(1, 0);
+            axis = new Vector3(1, 0);
 
         }
-        float angle = Vector3.Angle(direction, vt2);
+        float angle = Vector3.Angle(direction, axis);
         // Vector3.Angle gives no sign, so the sign is set here from the quadrant, and the sprite
         // is flipped for leftward motion.
         if ((direction.x <= 0 && direction.y > 0) || (direction.x > 0 && direction.y < 0))

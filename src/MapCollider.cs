@@ -8,7 +8,7 @@ public class MapCollider : MonoBehaviour {
 	
 	RaycastHit2D[] col;
 
-	EllipseCollision test = new EllipseCollision(10);
+	EllipseCollision collision = new EllipseCollision(10);
 	void Start () {
 	}
 	
@@ -23,16 +23,16 @@ public class MapCollider : MonoBehaviour {
 		float xCenter = tran1.position.x;
 		float yCenter = tran1.position.y;
 		float radiusToCenter = 0.5f;
-		float radiusToCenterPlayer = 45;
+		float angle = 45;
 		// With a 0.5 radius and 45 degrees this comes to about 0.354.
-		float minorRadius = radiusToCenter * Mathf.Cos(Mathf.Deg2Rad * radiusToCenterPlayer);
+		float minorRadius = radiusToCenter * Mathf.Cos(Mathf.Deg2Rad * angle);
 
 		float xTan = tran2.position.x;
 		float yTan = tran2.position.y;
 
-		float radianXTan1 =  0.5f;
-		float radianYTan1 = radiusToCenter * Mathf.Cos(Mathf.Deg2Rad * radiusToCenterPlayer);
-		test.collide (xCenter, yCenter, radiusToCenter, minorRadius, xTan, yTan, radianXTan1, radianYTan1);
+		float radiusXTan =  0.5f;
+		float radiusYTan = radiusToCenter * Mathf.Cos(Mathf.Deg2Rad * angle);
+		collision.collide (xCenter, yCenter, radiusToCenter, minorRadius, xTan, yTan, radiusXTan, radiusYTan);
 	}
 
 	void OnDrawGizmos() {

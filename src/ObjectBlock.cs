@@ -35,11 +35,11 @@ public class ObjectBlock : MonoBehaviour
             {
                 for (float j = 0; j <= countY; j++)
                 {
-                    Vector3 temp = firstPos + new Vector3(i * 0.1f, -(j * 0.1f));
-                    Node tmp = game.gridMap.NodeFromWorldPoint(temp);
-                    Node tmp1 = game.gridMapGround2.NodeFromWorldPoint(temp);
-                    game.gridMap.setNode(tmp.gridX, tmp.gridY, false);
-                    game.gridMapGround2.setNode(tmp1.gridX, tmp1.gridY, false);
+                    Vector3 samplePos = firstPos + new Vector3(i * 0.1f, -(j * 0.1f));
+                    Node node = game.gridMap.NodeFromWorldPoint(samplePos);
+                    Node nodeGround2 = game.gridMapGround2.NodeFromWorldPoint(samplePos);
+                    game.gridMap.setNode(node.gridX, node.gridY, false);
+                    game.gridMapGround2.setNode(nodeGround2.gridX, nodeGround2.gridY, false);
 
                 }
             }

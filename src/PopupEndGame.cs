@@ -43,15 +43,14 @@ public class PopupEndGame : ADownload
         Dictionary<int, int> lst = GameObject.Find("Game").GetComponent<BattleGame>().lstUnitUse;
         foreach (int key in lst.Keys)
         {
-            int index = key;
-            int value = lst[index];
+            int value = lst[key];
 
             Object uniUseObj = Resources.Load("Prefabs/BattleScene/UnitUse");
             GameObject useObj = Instantiate(uniUseObj) as GameObject;
             useObj.transform.SetParent(contentUse.transform);
             useObj.transform.localScale = Vector3.one;
             useObj.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
-            useObj.GetComponent<Image>().sprite = Util.createSpriteIconHero(index);
+            useObj.GetComponent<Image>().sprite = Util.createSpriteIconHero(key);
             useObj.GetComponentInChildren<Text>().text = string.Empty + value;
         }
     }
@@ -145,16 +144,16 @@ public class PopupEndGame : ADownload
     }
     public void runStar0()
     {
-        star[0].color = new Color(1, 1, 1, 1);
+        star[0].color = Color.white;
     }
     public void runStar1()
     {
-        star[1].color = new Color(1, 1, 1, 1);
+        star[1].color = Color.white;
 
     }
     public void runStar2()
     {
-        star[2].color = new Color(1, 1, 1, 1);
+        star[2].color = Color.white;
 
     }
     public void lose()
