@@ -84,7 +84,7 @@ public class GGSoundManagerEditor : MonoBehaviour {
                 // At most maxSFX (5) players per clip; if all are busy, the sound is dropped.
                 if(countChild<maxSFX)
                 {
-                    GameObject clone = (GameObject)Instantiate(poolSFX);
+                    GameObject clone = Instantiate(poolSFX);
                     clone.name = "GGClip_" + clipname;
                     clone.transform.parent = pClip.transform;
                     AudioClip aClip = (AudioClip)Resources.Load("Sounds/" + clipname);

@@ -84,7 +84,7 @@ public class LevelScene : ADownload {
 				if (type > UserModel.levelMap) {
 					lstTmp.Add (i);
 				} else {
-					GameObject obj = (GameObject)Instantiate (Resources.Load ("Prefabs/LevelScene/UnitItem") as GameObject);
+					GameObject obj = Instantiate (Resources.Load ("Prefabs/LevelScene/UnitItem") as GameObject);
 					obj.transform.parent = contentUnit.transform;
 					obj.transform.localScale = Vector3.one;
 					obj.GetComponent<UnitSelect> ().init (UserModel.lstUnitData [i]);
@@ -94,7 +94,7 @@ public class LevelScene : ADownload {
 				if(!UserModel.isUnlock(UserModel.lstUnitData[i].id)){
 					lstTmp.Add(i);
 				}else {
-					GameObject obj = (GameObject)Instantiate (Resources.Load ("Prefabs/LevelScene/UnitItem") as GameObject);
+					GameObject obj = Instantiate (Resources.Load ("Prefabs/LevelScene/UnitItem") as GameObject);
 					obj.transform.parent = contentUnit.transform;
 					obj.transform.localScale = Vector3.one;
 					obj.GetComponent<UnitSelect> ().init (UserModel.lstUnitData [i]);
@@ -104,7 +104,7 @@ public class LevelScene : ADownload {
 		}
 
 		for (int i = 0; i < lstTmp.Count; i++) {
-			GameObject obj = (GameObject)Instantiate (Resources.Load ("Prefabs/LevelScene/UnitItem") as GameObject);
+			GameObject obj = Instantiate (Resources.Load ("Prefabs/LevelScene/UnitItem") as GameObject);
 			obj.transform.parent = contentUnit.transform;
 			obj.transform.localScale = Vector3.one;
 			obj.GetComponent<UnitSelect> ().init (UserModel.lstUnitData [lstTmp [i]]);
