@@ -80,8 +80,7 @@ public class LevelScene : ADownload {
 		for (int i = 0; i < UserModel.lstUnitData.Count; i++) {
 			UnlockType unlock = UserModel.lstUnitData [i].unlock;
 			if (unlock.mType == UnlockType.TYPE.LEVEL) {
-				int type = unlock.data;
-				if (type > UserModel.levelMap) {
+				if (unlock.data > UserModel.levelMap) {
 					lstTmp.Add (i);
 				} else {
 					GameObject obj = Instantiate (Resources.Load ("Prefabs/LevelScene/UnitItem") as GameObject);
@@ -119,7 +118,6 @@ public class LevelScene : ADownload {
 		// capped at the 61 nodes.
 		int curLevel = 10 + (UserModel.levelMap / 10) * 10;
 		bool focus = false;
-		int nextLevel = curLevel / 10;
 		Rect cv = GameObject.Find ("Canvas").GetComponent<RectTransform> ().rect;
 		Rect bounds = new Rect (0, 0, 2272, 1280);
 		for (int i = 0; i < curLevel; i++) {

@@ -39,8 +39,7 @@ public class PopupShop : ADownload {
 				lstProduct[i].labelPrice.text = IAPStore.getInstance().m_Controller.products.all[i].metadata.localizedPriceString;
 				// The diamond label is the first run of digits in the localized title, e.g. "500
 				// Diamonds" gives "500"; a title with no digits leaves an empty label.
-				string dd = Regex.Match(IAPStore.getInstance().m_Controller.products.all[i].metadata.localizedTitle.Trim(), @"\d+").Value;
-				lstProduct [i].labelDiamon.text = dd;
+				lstProduct [i].labelDiamon.text = Regex.Match(IAPStore.getInstance().m_Controller.products.all[i].metadata.localizedTitle.Trim(), @"\d+").Value;
 				lstProduct[i].index = i;
 			}
 

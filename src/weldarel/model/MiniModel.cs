@@ -42,8 +42,7 @@ namespace weldarel.model{
 		public MissionInvite() {
 		}
 		public int getNumInvite () {
-			int tmp = PlayerPrefs.GetInt ("MissionInvite#num",0);
-			return tmp;
+			return PlayerPrefs.GetInt ("MissionInvite#num",0);
 		}
 
 		public void increaseNumInvite (int value,bool reset = false) {
@@ -57,8 +56,7 @@ namespace weldarel.model{
 		public long getTime () {
 			// Longs are kept as strings because PlayerPrefs has no long setter. Non-numeric stored
 			// text makes long.Parse throw.
-			long tmp = long.Parse (PlayerPrefs.GetString ("MissionInvite#time","0"));
-			return tmp;
+			return long.Parse (PlayerPrefs.GetString ("MissionInvite#time","0"));
 		}
 
 		public void minusTime (long value) {
@@ -77,8 +75,7 @@ namespace weldarel.model{
 
 		public long lastTicks{
 			get {
-				long tmp = long.Parse (PlayerPrefs.GetString ("MissionInvite#tick", "0"));
-				return tmp;
+				return long.Parse (PlayerPrefs.GetString ("MissionInvite#tick", "0"));
 			}set {
 				PlayerPrefs.SetString("MissionInvite#tick",value+"");
 				PlayerPrefs.Save ();
@@ -92,8 +89,7 @@ namespace weldarel.model{
 		public MissionVideo() {
 		}
 		public long getTime () {
-			long tmp = long.Parse (PlayerPrefs.GetString ("MissionVideo#time","0"));
-			return tmp;
+			return long.Parse (PlayerPrefs.GetString ("MissionVideo#time","0"));
 		}
 
 		public void minusTime (long value) {
@@ -112,8 +108,7 @@ namespace weldarel.model{
 		public long lastTicks{
 			get {
 				// The key is "MissionVideo" without a suffix. Renaming it loses saved timestamps.
-				long tmp = long.Parse (PlayerPrefs.GetString ("MissionVideo", "0"));
-				return tmp;
+				return long.Parse (PlayerPrefs.GetString ("MissionVideo", "0"));
 			}set {
 				PlayerPrefs.SetString("MissionVideo",value+"");
 				PlayerPrefs.Save ();

@@ -37,8 +37,7 @@ namespace weldarel.util {
 				Debug.LogError ("Missing prefab " + path);
 				return null;
 			}
-			GameObject obj = (GameObject)Object.Instantiate (prefab, parent);
-			return obj;
+			return (GameObject)Object.Instantiate (prefab, parent);
 		}
 
 		public static string StringColor(string text, string color){
