@@ -227,12 +227,9 @@ public class PopupUpLevelHero : ADownload {
             labelDesc.transform.parent.gameObject.SetActive(true);
         }
         // Each level past 1 adds scaleLv times the base. Example: d = 80, level 3, scaleLv 0.1
-        // gives 80 + 80 * 0.2 = 96. dam and hams use level instead of level - 1, so they hold the
-        // next level's value.
+        // gives 80 + 80 * 0.2 = 96.
         float dom = d + d * ((level - 1) * UserModel.scaleLv);
         float ham = h + h * ((level - 1) * UserModel.scaleLv);
-        float dam = d + d * (level * UserModel.scaleLv);
-        float hams = h + h * (level * UserModel.scaleLv);
         // The d-based value goes to the health label and the h-based value to the damage label;
         // the spell branches below read them the same way.
         labelHealth.text = "" + dom;
