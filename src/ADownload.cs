@@ -13,7 +13,7 @@ public class ADownload : MonoBehaviour {
 		SceneManager.LoadScene (sceneName);
 	}
 
-	public void LoadScene1(string sceneName){
+	public void LoadLevel(string sceneName){
 		Application.LoadLevel (sceneName);
 	}
 

@@ -22,7 +22,7 @@ public class SplashScene : ADownload {
 			// A large negative time keeps this branch from firing again.
 			time = -1000000;
 			if (!showIntro) {
-				LoadScene1("LevelScene");
+				LoadLevel("LevelScene");
 			} else {
 				intro.gameObject.SetActive(true);
 			}
