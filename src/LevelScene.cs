@@ -76,12 +76,12 @@ public class LevelScene : ADownload {
 
 		// Available units are added first and locked ones are kept here to be appended afterwards,
 		// in data order. Other unlock types get no entry.
-		List<int> lstTmp = new List<int> ();
+		List<int> lstLocked = new List<int> ();
 		for (int i = 0; i < UserModel.lstUnitData.Count; i++) {
 			UnlockType unlock = UserModel.lstUnitData [i].unlock;
 			if (unlock.mType == UnlockType.TYPE.LEVEL) {
 				if (unlock.data > UserModel.levelMap) {
-					lstTmp.Add (i);
+					lstLocked.Add (i);
 				} else {
 					GameObject obj = Instantiate (Resources.Load ("Prefabs/LevelScene/UnitItem") as GameObject);
 					obj.transform.parent = contentUnit.transform;
@@ -91,7 +91,7 @@ public class LevelScene : ADownload {
 				}
 			}else if(unlock.mType == UnlockType.TYPE.DIAMON ){
 				if(!UserModel.isUnlock(UserModel.lstUnitData[i].id)){
-					lstTmp.Add(i);
+					lstLocked.Add(i);
 				}else {
 					GameObject obj = Instantiate (Resources.Load ("Prefabs/LevelScene/UnitItem") as GameObject);
 					obj.transform.parent = contentUnit.transform;
@@ -102,11 +102,11 @@ public class LevelScene : ADownload {
 			}
 		}
 
-		for (int i = 0; i < lstTmp.Count; i++) {
+		for (int i = 0; i < lstLocked.Count; i++) {
 			GameObject obj = Instantiate (Resources.Load ("Prefabs/LevelScene/UnitItem") as GameObject);
 			obj.transform.parent = contentUnit.transform;
 			obj.transform.localScale = Vector3.one;
-			obj.GetComponent<UnitSelect> ().init (UserModel.lstUnitData [lstTmp [i]]);
+			obj.GetComponent<UnitSelect> ().init (UserModel.lstUnitData [lstLocked [i]]);
 			obj.GetComponent<RectTransform> ().anchoredPosition3D = Vector3.zero;
 		}
 		
@@ -122,10 +122,10 @@ public class LevelScene : ADownload {
 		Rect bounds = new Rect (0, 0, 2272, 1280);
 		for (int i = 0; i < curLevel; i++) {
 			if( i >= total) break;
-			int star = UserModel.getLevel(i + 1);
+			int cleared = UserModel.getLevel(i + 1);
 			GameObject boss = content.FindChild ("Level" + (i + 1)).gameObject;
 			// A result of 1 means cleared.
-			if (star == 1) {
+			if (cleared == 1) {
 				boss.SetActive (true);
 				boss.GetComponentInChildren<LevelItem> ().level = i + 1;
 				boss.GetComponentInChildren<LevelItem> ().icon.sprite = Util.createSprite ("Images/LevelScene/clear");

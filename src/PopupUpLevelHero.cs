@@ -228,12 +228,12 @@ public class PopupUpLevelHero : ADownload {
         }
         // Each level past 1 adds scaleLv times the base. Example: d = 80, level 3, scaleLv 0.1
         // gives 80 + 80 * 0.2 = 96.
-        float dom = d + d * ((level - 1) * UserModel.scaleLv);
-        float ham = h + h * ((level - 1) * UserModel.scaleLv);
+        float health = d + d * ((level - 1) * UserModel.scaleLv);
+        float damage = h + h * ((level - 1) * UserModel.scaleLv);
         // The d-based value goes to the health label and the h-based value to the damage label;
         // the spell branches below read them the same way.
-        labelHealth.text = "" + dom;
-        labelDamage.text = "" + ham;
+        labelHealth.text = "" + health;
+        labelDamage.text = "" + damage;
         if (unitId == HeroUnit.SPELL_FIRE_BOLD) {
             labelDamage.transform.parent.gameObject.SetActive(true);
             labelHealth.transform.parent.gameObject.SetActive(false);
@@ -243,7 +243,7 @@ public class PopupUpLevelHero : ADownload {
         }
         else if (unitId == HeroUnit.SPELL_HEALER) {
             // Total healing is the value times 30.
-            labelDesc.text = "总共恢复" + dom*30 + " HP";
+            labelDesc.text = "总共恢复" + health*30 + " HP";
             labelDesc.transform.parent.gameObject.SetActive(true);
             labelDamage.transform.parent.gameObject.SetActive(false);
             labelHealth.transform.parent.gameObject.SetActive(true);
@@ -251,8 +251,8 @@ public class PopupUpLevelHero : ADownload {
             labelRange.transform.parent.gameObject.SetActive(false);
             labelMoveSpeed.transform.parent.gameObject.SetActive(false);
         } else if (unitId == HeroUnit.SPELL_ICE_BOLD) {
-            labelDesc.text = "禁锢敌人：" + ham + "秒";
-            labelDamage.text = "+" + ham +"   %";
+            labelDesc.text = "禁锢敌人：" + damage + "秒";
+            labelDamage.text = "+" + damage +"   %";
             labelDesc.transform.parent.gameObject.SetActive(true);
             labelDamage.transform.parent.gameObject.SetActive(false);
             labelHealth.transform.parent.gameObject.SetActive(false);
@@ -260,22 +260,22 @@ public class PopupUpLevelHero : ADownload {
             labelRange.transform.parent.gameObject.SetActive(false);
             labelMoveSpeed.transform.parent.gameObject.SetActive(false);
         } else if (unitId == HeroUnit.SPELL_RAGE) {
-            labelDesc.text = "攻击速度：+" + dom + "   %";
-            labelDamage.text = "+" + ham + "   %";
+            labelDesc.text = "攻击速度：+" + health + "   %";
+            labelDamage.text = "+" + damage + "   %";
             labelDesc.transform.parent.gameObject.SetActive(true);
             labelHealth.transform.parent.gameObject.SetActive(false);
             labelTarget.transform.parent.gameObject.SetActive(false);
             labelRange.transform.parent.gameObject.SetActive(false);
             labelMoveSpeed.transform.parent.gameObject.SetActive(false);
         } else if (unitId == HeroUnit.SPELL_SPEEDUP) {
-            labelMoveSpeed.text = "+" + ham + "" + "";
+            labelMoveSpeed.text = "+" + damage + "" + "";
             labelDamage.transform.parent.gameObject.SetActive(false);
             labelHealth.transform.parent.gameObject.SetActive(false);
             labelTarget.transform.parent.gameObject.SetActive(false);
             labelRange.transform.parent.gameObject.SetActive(false);
             labelMoveSpeed.transform.parent.gameObject.SetActive(true);
         } else if (unitId == HeroUnit.SPELL_BUFF) {
-            labelDesc.text = "无敌：" + ham +" 秒";
+            labelDesc.text = "无敌：" + damage +" 秒";
             hideAllWithOutDesc();
         } else if (unitId == HeroUnit.UNDEAD) {
             labelDesc.text = "召唤 5 个僵尸";

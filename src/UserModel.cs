@@ -220,8 +220,8 @@ public class UserModel {
 		PlayerPrefs.SetInt ("UnlockUnit" + unitId, 1);
 	}
 	public static bool isUnlock(int unitId){
-		int level = PlayerPrefs.GetInt ("UnlockUnit" + unitId, 0);
-		if (level == 1) {
+		int unlocked = PlayerPrefs.GetInt ("UnlockUnit" + unitId, 0);
+		if (unlocked == 1) {
 			return true;
 		}
 		return false;

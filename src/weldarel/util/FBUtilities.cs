@@ -84,8 +84,8 @@ namespace weldarel.util {
 				JSONNode json = JSON.Parse(graphResult.RawResult);
 				JSONArray arrFriends = json ["data"].AsArray;
 				friends.Clear();
-				foreach (JSONNode a in arrFriends) {
-					friends.Add (a ["id"].Value);
+				foreach (JSONNode friend in arrFriends) {
+					friends.Add (friend ["id"].Value);
 				}
 			});
 		}
