@@ -20,7 +20,7 @@ public class CellFreeGift : MonoBehaviour {
 		this.id = id;
 		imgIcon.sprite = sprIcon [id];
 		switch (id) {
-		case 0:
+		case PanelFreeGift.MISSION_LOGIN_FB:
 			txtName.text = "登录Facebook";
 			txtBtn.text = "登录";
 			txtTime.text = Util.StringColor("你将获得","#4f3d2a")+Util.StringColor("50金币", "yellow")+Util.StringColor("作为礼物","#4f3d2a");
@@ -32,7 +32,7 @@ public class CellFreeGift : MonoBehaviour {
 				gameObject.SetActive (false);
 			}
 			break;
-		case 1:
+		case PanelFreeGift.MISSION_INVITE:
 			txtName.text = "Invite "+MissionInvite.MIN_INVITE+" friends";
 			if (MiniModel.Instance.DoMissionLoginFB) {
 				gameObject.SetActive (false);
@@ -41,7 +41,7 @@ public class CellFreeGift : MonoBehaviour {
 			}
 			break;
 
-		case 2:
+		case PanelFreeGift.MISSION_VIDEO:
 			// The video row leaves its active state as it is.
 			txtName.text = "观看视频";
 			break;
@@ -60,7 +60,7 @@ public class CellFreeGift : MonoBehaviour {
 
 	void showTime (int id) {
 		switch (id) {
-		case 1:
+		case PanelFreeGift.MISSION_INVITE:
 			if (MiniModel.Instance.missionInvite.getTime () > 0) {
 				txtBtn.transform.parent.gameObject.SetActive (false);
 				// Elapsed time since lastTicks comes off the stored countdown. lastTicks then
@@ -79,7 +79,7 @@ public class CellFreeGift : MonoBehaviour {
 
 			break;
 
-		case 2:
+		case PanelFreeGift.MISSION_VIDEO:
 			if (MiniModel.Instance.missionVideo.getTime () > 0) {
 				txtBtn.transform.parent.gameObject.SetActive (false);
 				long miss = Util.calculatingTimePass (new System.DateTime (MiniModel.Instance.missionVideo.lastTicks));
